@@ -1,0 +1,16 @@
+using UnityEngine.Networking;
+
+public partial class GreatGiftMessage : MessageBase
+{
+
+    public override void Serialize(NetworkWriter writer)
+    {
+       // The only payload is the gift's world position.
+       writer.Write(giftPosition);
+    }
+
+    public override void Deserialize(NetworkReader reader)
+    {
+       giftPosition = reader.ReadVector3();
+    }
+}

@@ -1,0 +1,234 @@
+using UnityEngine;
+using UnityEngine.Networking;
+using System;
+
+//////////////////////////////////////////
+namespace MasterServerKit {
+    /// <summary>
+    /// Sends database requests to the server and hands each reply to the callback given with the
+    /// request. There is one callback slot per reply type, so only the latest request of each kind
+    /// gets the answer.
+    /// </summary>
+    public class DatabaseClientAddon : ClientAddon
+    {
+        /// <summary>
+        /// Every int-returning request below writes this one slot. A second request sent before the
+        /// first reply arrives replaces the first callback. The second reply then finds the slot
+        /// empty and is dropped.
+        /// </summary>
+        public Action<int> onReceivedIntProperty;
+        public Action<string> onReceivedStringProperty;
+        public Action<int[]> onReceivedAllIntProperty;
+        public Action<int[]> onReceivedOffersProperty;
+
+        /// <summary>
+        /// The base handlers are registered first and unregistered last, so this addon's handlers
+        /// always live inside the base lifetime.
+        /// </summary>
+        protected override void RegisterNetworkHandlers()
+        {
+            base.RegisterNetworkHandlers();
+
+            networkClient.client.RegisterHandler(DatabaseNetworkProtocol.ResponseIntProperty, OnResponseIntProperty);
+            networkClient.client.RegisterHandler(DatabaseNetworkProtocol.ResponseStringProperty, OnResponseStringProperty);
+            networkClient.client.RegisterHandler(DatabaseNetworkProtocol.ResponseAllIntProperty, OnResponseAllIntProperty);
+            networkClient.client.RegisterHandler(DatabaseNetworkProtocol.ResponseOffersProperty, OnResponseOffersProperty);
+        }
+
+        protected override void UnregisterNetworkHandlers()
+        {
+            networkClient.client.UnregisterHandler(DatabaseNetworkProtocol.ResponseStringProperty);
+            networkClient.client.UnregisterHandler(DatabaseNetworkProtocol.ResponseIntProperty);
+            networkClient.client.UnregisterHandler(DatabaseNetworkProtocol.ResponseAllIntProperty);
+            networkClient.client.UnregisterHandler(DatabaseNetworkProtocol.ResponseOffersProperty);
+
+            base.UnregisterNetworkHandlers();
+        }
+
+        protected virtual void OnResponseIntProperty(NetworkMessage netMsg)
+        {
+            ResponseIntPropertyMessage message = netMsg.ReadMessage<ResponseIntPropertyMessage>();
+            // A reply that reads as null, or that arrives when no callback is waiting, is ignored.
+            if (message != null && onReceivedIntProperty != null)
+            {
+                onReceivedIntProperty(message.value);
+                // The slot is cleared after the call, so each callback runs at most once and a
+                // repeated reply is dropped.
+                onReceivedIntProperty = null;
+            }
+        }
+
+        protected virtual void OnResponseStringProperty(NetworkMessage netMsg)
+        {
+            ResponseStringPropertyMessage message = netMsg.ReadMessage<ResponseStringPropertyMessage>();
+            if (message != null && onReceivedStringProperty != null)
+            {
+                onReceivedStringProperty(message.value);
+                onReceivedStringProperty = null;
+            }
+        }
+
+        /// <summary>
+        /// The reply comes back through OnResponseIntProperty. The default value is sent to the
+        /// server along with the name.
+        /// </summary>
+        public void GetIntProperty(string name, int defaultValue, Action<int> onSuccess)
+        {
+            this.onReceivedIntProperty = onSuccess;
+            RequestIntPropertyMessage message = new RequestIntPropertyMessage();
+            message.name = name;
+            message.defaultValue = defaultValue;
+            networkClient.client.Send(DatabaseNetworkProtocol.RequestIntProperty, message);
+        }
+
+        public void GetAllIntProperty(int[] defaultValue, Action<int[]> onSuccess)
+        {
+            this.onReceivedAllIntProperty = onSuccess;
+            RequestAllIntPropertyMessage message = new RequestAllIntPropertyMessage();
+            message.defaultValue = defaultValue;
+            networkClient.client.Send(DatabaseNetworkProtocol.RequestAllIntProperty, message);
+        }
+
+        public void GetOffersProperty(int[] defaultValue, Action<int[]> onSuccess)
+        {
+            this.onReceivedOffersProperty = onSuccess;
+            RequestOffersPropertyMessage message = new RequestOffersPropertyMessage();
+            message.defaultValue = defaultValue;
+            networkClient.client.Send(DatabaseNetworkProtocol.RequestOffersProperty, message);
+        }
+
+        /// <summary>
+        /// This replies on the same int slot as GetIntProperty, so it cannot overlap with any other
+        /// int request.
+        /// </summary>
+        public void SetIntProperty(string name, int newValue, int defaultValue, Action<int> onSuccess)
+        {
+            this.onReceivedIntProperty = onSuccess;
+            SetIntPropertyMessage message = new SetIntPropertyMessage();
+            message.name = name;
+            message.newValue = newValue;
+            message.defaultValue = defaultValue;
+            networkClient.client.Send(DatabaseNetworkProtocol.SetIntProperty, message);
+        }
+
+        public void BuyItem(int newValue, int defaultValue, Action<int> onSuccess)
+        {
+            this.onReceivedIntProperty = onSuccess;
+            BuyItemMessage message = new BuyItemMessage();
+            message.newValue = newValue;
+            message.defaultValue = defaultValue;
+            networkClient.client.Send(DatabaseNetworkProtocol.BuyItem, message);
+        }
+
+        public void BuyItemPack1(int defaultValue, Action<int> onSuccess)
+        {
+            this.onReceivedIntProperty = onSuccess;
+            BuyItemPackMessage message = new BuyItemPackMessage();
+            message.defaultValue = defaultValue;
+            networkClient.client.Send(DatabaseNetworkProtocol.BuyItemPack1, message);
+        }
+
+        public void BuyItemPack2(int defaultValue, Action<int> onSuccess)
+        {
+            this.onReceivedIntProperty = onSuccess;
+            BuyItemPackMessage message = new BuyItemPackMessage();
+            message.defaultValue = defaultValue;
+            networkClient.client.Send(DatabaseNetworkProtocol.BuyItemPack2, message);
+        }
+
+        public void BuyItemPack3(int defaultValue, Action<int> onSuccess)
+        {
+            this.onReceivedIntProperty = onSuccess;
+            BuyItemPackMessage message = new BuyItemPackMessage();
+            message.defaultValue = defaultValue;
+            networkClient.client.Send(DatabaseNetworkProtocol.BuyItemPack3, message);
+        }
+
+        public void BuyBattlePass(int newValue, int defaultValue, Action<int> onSuccess)
+        {
+            this.onReceivedIntProperty = onSuccess;
+            BuyBattlePassMessage message = new BuyBattlePassMessage();
+            message.newValue = newValue;
+            message.defaultValue = defaultValue;
+            networkClient.client.Send(DatabaseNetworkProtocol.BuyBattlePass, message);
+        }
+
+        public void SetDefaultSkins(int skin, int weapon, int complement, int trail, int defaultValue, Action<int> onSuccess)
+        {
+            this.onReceivedIntProperty = onSuccess;
+            SetDefaultSkinsMessage message = new SetDefaultSkinsMessage();
+            message.skin = skin;
+            message.weapon = weapon;
+            message.complement = complement;
+            message.trail = trail;
+            message.defaultValue = defaultValue;
+            networkClient.client.Send(DatabaseNetworkProtocol.SetDefaultSkins, message);
+        }
+
+        public void BuyCoins(int newValue, int defaultValue, Action<int> onSuccess)
+        {
+            this.onReceivedIntProperty = onSuccess;
+            BuyCoinsMessage message = new BuyCoinsMessage();
+            message.newValue = newValue;
+            message.defaultValue = defaultValue;
+            networkClient.client.Send(DatabaseNetworkProtocol.BuyCoins, message);
+        }
+
+        public void CanShowAds(int defaultValue, Action<int> onSuccess)
+        {
+            this.onReceivedIntProperty = onSuccess;
+            CanShowAdsMessage message = new CanShowAdsMessage();
+            message.defaultValue = defaultValue;
+            // This is sent with a literal message id, not a protocol constant, so the server must
+            // handle this same id for the request.
+            networkClient.client.Send((short)1017, message);
+        }
+
+        public void AddXp(int newValue, int defaultValue, Action<int> onSuccess)
+        {
+            this.onReceivedIntProperty = onSuccess;
+            AddXpMessage message = new AddXpMessage();
+            message.newValue = newValue;
+            message.defaultValue = defaultValue;
+            networkClient.client.Send(DatabaseNetworkProtocol.AddXp, message);
+        }
+
+        /// <summary>
+        /// Array replies follow the same one-shot slot rule as the int reply.
+        /// </summary>
+        protected virtual void OnResponseAllIntProperty(NetworkMessage netMsg)
+        {
+            ResponseAllIntPropertyMessage message = netMsg.ReadMessage<ResponseAllIntPropertyMessage>();
+            if (message != null && onReceivedAllIntProperty != null)
+            {
+                onReceivedAllIntProperty(message.values);
+                onReceivedAllIntProperty = null;
+            }
+        }
+
+        protected virtual void OnResponseOffersProperty(NetworkMessage netMsg)
+        {
+            ResponseOffersPropertyMessage message = netMsg.ReadMessage<ResponseOffersPropertyMessage>();
+            // Offers have their own slot, so they do not displace a pending GetAllIntProperty
+            // callback.
+            if (message != null && onReceivedOffersProperty != null)
+            {
+                onReceivedOffersProperty(message.values);
+                onReceivedOffersProperty = null;
+            }
+        }
+
+        /// <summary>
+        /// The string slot is separate from the int slot, so a string request leaves a pending int
+        /// callback in place.
+        /// </summary>
+        public void GetStringProperty(string name, string defaultValue, Action<string> onSuccess)
+        {
+            this.onReceivedStringProperty = onSuccess;
+            RequestStringPropertyMessage message = new RequestStringPropertyMessage();
+            message.name = name;
+            message.defaultValue = defaultValue;
+            networkClient.client.Send(DatabaseNetworkProtocol.RequestStringProperty, message);
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine.Networking;
+
+public partial class ObjectUsedMessage : MessageBase
+{
+    /// <summary>
+    /// Position is written after the two ints, and the reader must take it in that same order.
+    /// </summary>
+    public int objectId;
+    public int playerNum;
+    public override void Serialize(NetworkWriter writer)
+    {
+        writer.WritePackedUInt32((uint)objectId);
+        writer.WritePackedUInt32((uint)playerNum);
+        writer.Write(position);
+    }
+
+    public override void Deserialize(NetworkReader reader)
+    {
+        objectId = (int)reader.ReadPackedUInt32();
+        playerNum = (int)reader.ReadPackedUInt32();
+        position = reader.ReadVector3();
+    }
+}
