@@ -1,7 +1,9 @@
+using UnityEngine;
 using UnityEngine.Networking;
 
 public partial class GreatGiftMessage : MessageBase
 {
+    public Vector3 giftPosition;
 
     public override void Serialize(NetworkWriter writer)
     {

@@ -8,6 +8,7 @@ public partial class MapMechanicsMessage : MessageBase
     /// The tick at which clients should run the mechanic. It is sent last, after the vector.
     /// </summary>
     public uint tickInWhichShouldMakeMechanic;
+    public Vector3 mapMechanicVector;
     public override void Serialize(NetworkWriter writer)
     {
         writer.WritePackedUInt32((uint)mapMechanic);

@@ -1,3 +1,4 @@
+using UnityEngine;
 using UnityEngine.Networking;
 
 public partial class ObjectUsedMessage : MessageBase
@@ -7,6 +8,7 @@ public partial class ObjectUsedMessage : MessageBase
     /// </summary>
     public int objectId;
     public int playerNum;
+    public Vector3 position;
     public override void Serialize(NetworkWriter writer)
     {
         writer.WritePackedUInt32((uint)objectId);

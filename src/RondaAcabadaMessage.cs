@@ -1,3 +1,4 @@
+using UnityEngine;
 using UnityEngine.Networking;
 
 public partial class RondaAcabadaMessage : MessageBase
@@ -15,6 +16,7 @@ public partial class RondaAcabadaMessage : MessageBase
     public int rankingPlayer2;
     public int rankingPlayer3;
     public int rankingPlayer4;
+    public Vector3 position1, position2, position3, position4;
 
 
     public override void Serialize(NetworkWriter writer)

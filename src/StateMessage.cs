@@ -1,3 +1,4 @@
+using UnityEngine;
 using UnityEngine.Networking;
 
 public partial class StateMessage : MessageBase
@@ -7,6 +8,10 @@ public partial class StateMessage : MessageBase
     /// </summary>
     public uint tick_number;
     public byte ronda;
+    public Vector3 position1, position2, position3, position4;
+    public Quaternion rotation1, rotation2, rotation3, rotation4;
+    public Vector3 velocity1, velocity2, velocity3, velocity4;
+    public Vector3 angular_velocity1, angular_velocity2, angular_velocity3, angular_velocity4;
 
     public override void Serialize(NetworkWriter writer)
     {

@@ -28,6 +28,28 @@ public static class World
         Engine.Frame(Step);
     }
 
+    /// <summary>Runs frames until the condition holds; messages on loopback take real time.</summary>
+    public static void Until(System.Func<bool> condition)
+    {
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!condition())
+        {
+            Assert.True(clock.Elapsed.TotalSeconds < 10, "timed out");
+            Engine.Frame(Step);
+            System.Threading.Thread.Sleep(1);
+        }
+    }
+
+    /// <summary>A port no one listens on now.</summary>
+    public static int FreePort()
+    {
+        System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
+    }
+
     public static void Run(float seconds)
     {
         for (float t = 0; t < seconds - Step / 2; t += Step)
