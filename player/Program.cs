@@ -29,10 +29,11 @@ public static class Program
         {
             case "client":
                 SceneManager.LoadScene("Loading");
-                Console.WriteLine("client: the Loading scene holds the sound manager; signing in needs ConnectServer and ClientAPI, which are not in this build yet");
                 new Thread(ReadCommands) { IsBackground = true }.Start();
                 break;
             case "master":
+                SceneManager.LoadScene("Master");
+                break;
             case "game":
                 Console.WriteLine(role + ": not in this build yet");
                 return 1;

@@ -51,6 +51,23 @@ public partial class BallController : MonoBehaviour
         public float vertical;
     }
     Inputs[] client_input_buffer;
+    struct ClientState
+    {
+        public Vector3 position;
+        public Quaternion rotation;
+    }
+    ClientState[] client_state_buffer;
+    public InputsStructs.StateMessage server_state_msgs;
+    InputsStructs.StateMessage[] server_state_buffer;
+    Vector3 client_pos_error1, client_pos_error2, client_pos_error3, client_pos_error4;
+    Quaternion client_rot_error1 = Quaternion.identity, client_rot_error2 = Quaternion.identity,
+        client_rot_error3 = Quaternion.identity, client_rot_error4 = Quaternion.identity;
+    Vector3 mapMechanicPosition;
+    private static Vector3 weaponPosition1, weaponPosition2, weaponPosition3, weaponPosition4;
+    private static Vector3 complementPosition1, complementPosition2, complementPosition3, complementPosition4;
+    private static Vector3 trailPosition1, trailPosition2, trailPosition3, trailPosition4;
+    private static Quaternion weaponRotation1, weaponRotation2, weaponRotation3, weaponRotation4;
+    private static Quaternion complementRotation1, complementRotation2, complementRotation3, complementRotation4;
     MasterServerKit.ClientAPI clientApi;
     public static BallController instance;
 

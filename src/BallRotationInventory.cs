@@ -10,6 +10,9 @@ public partial class BallRotationInventory : MonoBehaviour
     private float _sensitivity;
 
     private bool _isRotating;
+    private Vector3 _rotation;
+    private Vector3 _mouseOffset;
+    private Vector3 _mouseReference;
 
     public BallRotationInventory()
     {

@@ -13,6 +13,7 @@ public partial class ChessMap : MonoBehaviour
     public ParticleSystem endAttack;
     public bool allowCollision;
     private bool entrar;
+    private Vector3 pointPosition;
 
     private void Awake()
     {

@@ -14,32 +14,32 @@ public class ClientAddonBall : ClientAddon
     protected override void RegisterNetworkHandlers()
     {
         //Aqui registramos los mensajes y se llama al metodo deseado cada vez que llega 1 mensaje en concreto
-        networkClient.client.RegisterHandler((short)MessageKeys.CLIENTPLAYERNUM, OnReceivedGetPlayerNum);//1002
-        networkClient.client.RegisterHandler((short)MessageKeys.STARTGAME, OnReceivedStartGame);//1003
-        networkClient.client.RegisterHandler((short)MessageKeys.OBJECTUSED, OnObjectUsed);//1005
-        networkClient.client.RegisterHandler((short)MessageKeys.RONDAACABADA, OnReceivedRondaAcabada);//1006
-        networkClient.client.RegisterHandler((short)MessageKeys.GREATGIFT, OnReceivedGreatGift);//1008
-        networkClient.client.RegisterHandler((short)MessageKeys.GAMEOVER, OnReceivedGameOver);//1004
-        networkClient.client.RegisterHandler((short)MessageKeys.STATE, OnReceivedState);//1001
-        networkClient.client.RegisterHandler((short)MessageKeys.MAPMECHANIC, OnReceivedMapMechanics);//1009
-        networkClient.client.RegisterHandler((short)MessageKeys.PLAYERWITHOBJECT, OnReceivedPlayerWithObject);//1010
-        networkClient.client.RegisterHandler((short)MessageKeys.PLAYERREADY, OnReceivedPlayerReady);//1011
-        networkClient.client.RegisterHandler((short)MessageKeys.CHOQUE, OnChoqueReceived);//1015
+        networkClient.client.RegisterHandler((short)ProtocolsBall.PlayerNum, OnReceivedGetPlayerNum);//1002
+        networkClient.client.RegisterHandler((short)ProtocolsBall.StartGame, OnReceivedStartGame);//1003
+        networkClient.client.RegisterHandler((short)ProtocolsBall.ObjectUsed, OnObjectUsed);//1005
+        networkClient.client.RegisterHandler((short)ProtocolsBall.RondaAcabada, OnReceivedRondaAcabada);//1006
+        networkClient.client.RegisterHandler((short)ProtocolsBall.GreatGift, OnReceivedGreatGift);//1008
+        networkClient.client.RegisterHandler((short)ProtocolsBall.GameOver, OnReceivedGameOver);//1004
+        networkClient.client.RegisterHandler((short)ProtocolsBall.State, OnReceivedState);//1001
+        networkClient.client.RegisterHandler((short)ProtocolsBall.MapMechanics, OnReceivedMapMechanics);//1009
+        networkClient.client.RegisterHandler((short)ProtocolsBall.PlayerWithObject, OnReceivedPlayerWithObject);//1010
+        networkClient.client.RegisterHandler((short)ProtocolsBall.PlayerReady, OnReceivedPlayerReady);//1011
+        networkClient.client.RegisterHandler((short)ProtocolsBall.Choque, OnChoqueReceived);//1015
     }
 
     protected override void UnregisterNetworkHandlers()
     {
-        networkClient.client.UnregisterHandler((short)MessageKeys.CLIENTPLAYERNUM);
-        networkClient.client.UnregisterHandler((short)MessageKeys.STARTGAME);
-        networkClient.client.UnregisterHandler((short)MessageKeys.OBJECTUSED);
-        networkClient.client.UnregisterHandler((short)MessageKeys.RONDAACABADA);
-        networkClient.client.UnregisterHandler((short)MessageKeys.GREATGIFT);
-        networkClient.client.UnregisterHandler((short)MessageKeys.GAMEOVER);
-        networkClient.client.UnregisterHandler((short)MessageKeys.STATE);
-        networkClient.client.UnregisterHandler((short)MessageKeys.MAPMECHANIC);
-        networkClient.client.UnregisterHandler((short)MessageKeys.PLAYERWITHOBJECT);
-        networkClient.client.UnregisterHandler((short)MessageKeys.PLAYERREADY);
-        networkClient.client.UnregisterHandler((short)MessageKeys.CHOQUE);
+        networkClient.client.UnregisterHandler((short)ProtocolsBall.PlayerNum);
+        networkClient.client.UnregisterHandler((short)ProtocolsBall.StartGame);
+        networkClient.client.UnregisterHandler((short)ProtocolsBall.ObjectUsed);
+        networkClient.client.UnregisterHandler((short)ProtocolsBall.RondaAcabada);
+        networkClient.client.UnregisterHandler((short)ProtocolsBall.GreatGift);
+        networkClient.client.UnregisterHandler((short)ProtocolsBall.GameOver);
+        networkClient.client.UnregisterHandler((short)ProtocolsBall.State);
+        networkClient.client.UnregisterHandler((short)ProtocolsBall.MapMechanics);
+        networkClient.client.UnregisterHandler((short)ProtocolsBall.PlayerWithObject);
+        networkClient.client.UnregisterHandler((short)ProtocolsBall.PlayerReady);
+        networkClient.client.UnregisterHandler((short)ProtocolsBall.Choque);
     }
     protected virtual void OnReceivedGetPlayerNum(NetworkMessage netMsg)
     {
@@ -165,14 +165,14 @@ public class ClientAddonBall : ClientAddon
         msg.PlayerName = playerName;
         msg.ballPass = ballPass;
 
-        networkClient.client.Send((short)MessageKeys.CLIENTPLAYERNUM, msg);
+        networkClient.client.Send((short)ProtocolsBall.PlayerNum, msg);
     }
     public virtual void PlayerReady()
     {
         Debug.Log("PlayerReady");
         PlayerReadyMessage msg = new PlayerReadyMessage();
 
-        networkClient.client.Send((short)MessageKeys.PLAYERREADY, msg);
+        networkClient.client.Send((short)ProtocolsBall.PlayerReady, msg);
     }
     protected virtual void OnReceivedPlayerReady(NetworkMessage netMsg)
     {
@@ -184,7 +184,7 @@ public class ClientAddonBall : ClientAddon
         ObjectUsedMessage msg = new ObjectUsedMessage();
         msg.playerNum = playerNum;
         msg.objectId = objectId;
-        networkClient.client.Send((short)MessageKeys.OBJECTUSED, msg);
+        networkClient.client.Send((short)ProtocolsBall.ObjectUsed, msg);
     }
     public void SendInputs(float delivery_timeP,uint start_tick_numberP,float verticalP,float horizontalP)
     {
@@ -193,7 +193,7 @@ public class ClientAddonBall : ClientAddon
         msg.start_tick_number = start_tick_numberP;
         msg.horizontal = horizontalP;
         msg.vertical = verticalP;
-        networkClient.client.Send((short)MessageKeys.INPUT, msg);
+        networkClient.client.Send((short)ProtocolsBall.Input, msg);
     }
 
     public void Destruir()

@@ -14,6 +14,7 @@ public partial class DartMapController : MonoBehaviour
 
     public bool allowCollision;
     bool hola;
+    Vector3 circlePosition;
 
 
     private void Awake()

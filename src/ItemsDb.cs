@@ -2263,6 +2263,14 @@ skinSprite600, skinSprite601, skinSprite602, skinSprite603, skinSprite604;
         {
             return GetOfferPrice(idObjeto);
         }
+        return ListPrice(idObjeto);
+    }
+
+    /// <summary>
+    /// The shop's own price of an item, offers aside; the master's database charges by it too.
+    /// </summary>
+    public static int ListPrice(int idObjeto)
+    {
         switch (idObjeto)
         {
             //9999 BallPass

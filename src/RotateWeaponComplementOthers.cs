@@ -14,6 +14,10 @@ public partial class RotateWeaponComplementOthers : MonoBehaviour
     private int playerNum;
     private float lastValidAngle;
     private float radius;
+    private Vector3 weaponPosition;
+    private Vector3 complementPosition;
+    private Quaternion weaponRotation;
+    private Quaternion complementRotation;
 
     /// <summary>
     /// An int parameter, so any fractional part of the angle is lost.

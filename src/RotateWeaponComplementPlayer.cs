@@ -12,6 +12,10 @@ public partial class RotateWeaponComplementPlayer : MonoBehaviour
 
     private float lastValidAngle;
     private float radius;
+    private Vector3 weaponPosition;
+    private Vector3 complementPosition;
+    private Quaternion weaponRotation;
+    private Quaternion complementRotation;
 
     public void SetAngle(int angleP)
     {

@@ -15,7 +15,7 @@ public class UltraSweetCandy : MonoBehaviour
 
     public void UseUltraSweetCandyButton()
     {
-        if (BallController.instance.SendObjectUsed((int)ObjectsFinals.ULTRASWEETCANDY))
+        if (BallController.instance.SendObjectUsed((int)BallController.ULTRASWEETCANDY))
         {
             UseUltraSweetCandy(BallController.instance.GetPlayerNum());
         }

@@ -101,11 +101,18 @@ namespace UnityEngine.Networking
 
         void Close()
         {
+            if (Drop())
+                Dispatch(MsgType.Disconnect, new byte[0]);
+        }
+
+        /// <summary>Closes the socket without telling anyone; false if it was closed already.</summary>
+        internal bool Drop()
+        {
             if (!isConnected)
-                return;
+                return false;
             isConnected = false;
             socket.Close();
-            Dispatch(MsgType.Disconnect, new byte[0]);
+            return true;
         }
 
         /// <summary>Reads what has arrived and hands on each whole message; false once closed.</summary>
@@ -149,9 +156,22 @@ namespace UnityEngine.Networking
         internal void Dispatch(short msgType, byte[] payload)
         {
             if (handlers.TryGetValue(msgType, out NetworkMessageDelegate handler))
-                handler(new NetworkMessage { msgType = msgType, conn = this, reader = new NetworkReader(payload) });
+                Handle(handler, new NetworkMessage { msgType = msgType, conn = this, reader = new NetworkReader(payload) });
             else if (msgType != MsgType.Connect && msgType != MsgType.Disconnect)
                 Debug.LogError("Unknown message ID " + msgType + " connId:" + connectionId);
+        }
+
+        /// <summary>A handler that throws is logged and the frame goes on, as in the engine.</summary>
+        internal static void Handle(NetworkMessageDelegate handler, NetworkMessage netMsg)
+        {
+            try
+            {
+                handler(netMsg);
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
         }
     }
 
@@ -213,6 +233,17 @@ namespace UnityEngine.Networking
                 socket?.Close();
         }
 
+        /// <summary>Drops every client's connection; their handlers hear nothing more.</summary>
+        public static void ShutdownAll()
+        {
+            foreach (NetworkClient client in clients)
+            {
+                client.connection?.Drop();
+                client.socket?.Close();
+            }
+            clients.Clear();
+        }
+
         void Pump()
         {
             if (connecting != null)
@@ -226,7 +257,7 @@ namespace UnityEngine.Networking
                     clients.Remove(this);
                     socket.Close();
                     if (handlers.TryGetValue(MsgType.Disconnect, out NetworkMessageDelegate handler))
-                        handler(new NetworkMessage { msgType = MsgType.Disconnect, reader = new NetworkReader(new byte[0]) });
+                        NetworkConnection.Handle(handler, new NetworkMessage { msgType = MsgType.Disconnect, reader = new NetworkReader(new byte[0]) });
                     return;
                 }
                 connection = new NetworkConnection(socket, handlers);

@@ -1,4 +1,7 @@
+using System.Reflection;
+using MasterServerKit;
 using UnityEngine;
+using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -14,10 +17,38 @@ public static class World
     public static void Start(string scene)
     {
         Engine.Reset();
+        NetworkServer.Shutdown();
+        NetworkClient.ShutdownAll();
+        BaseServer.players.Clear();
         AudioManager.audioSfxMuted = false;
         AudioManager.audioMusicMuted = false;
+        ItemsDb.logueado = false;
+        ItemsDb.started = false;
+        typeof(ConnectServer).GetField("started", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         Scenes.RegisterAll();
         Load(scene);
+    }
+
+    /// <summary>A master server in this process, kept while the client's scenes come and go.</summary>
+    public static void StartMaster()
+    {
+        int port = FreePort();
+        Program.settings["port"] = port.ToString();
+        Program.settings["master"] = "127.0.0.1:" + port;
+        Start("Master");
+        Object.DontDestroyOnLoad(Object.FindObjectOfType<MasterServer>());
+    }
+
+    /// <summary>A client signing in as user, as `client --user user` does.</summary>
+    public static void StartClient(string user)
+    {
+        Program.settings["user"] = user;
+        Load("Loading");
+    }
+
+    public static string NewUser()
+    {
+        return "u" + System.Guid.NewGuid().ToString("N").Substring(0, 12);
     }
 
     /// <summary>Loads the scene at the end of one frame; its scripts Start in the next.</summary>

@@ -1,0 +1,52 @@
+using MasterServerKit;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class SignInTests
+{
+    [Fact]
+    public void ANewUserIsRegisteredAndReachesTheMainMenu()
+    {
+        string user = World.NewUser();
+        World.StartMaster();
+        World.StartClient(user);
+
+        World.Until(() => SceneManager.loadedScene == "MainMenu");
+
+        Assert.True(ItemsDb.logueado);
+        Assert.Equal(user, ItemsDb.username);
+        Assert.Equal(user, Object.FindObjectOfType<ClientAPI>().masterServerClient.username);
+        Assert.Contains(BaseServer.players, player => player.name == user);
+    }
+
+    [Fact]
+    public void AKnownUserLogsInAndAWrongPasswordIsRefused()
+    {
+        string user = World.NewUser();
+        DatabaseTests.Call<string>((ok, error) => DatabaseService.Register(user, user, user, ok, e => error(e.ToString())));
+        World.StartMaster();
+        World.StartClient(user);
+        World.Until(() => SceneManager.loadedScene == "MainMenu");
+        Assert.Contains(BaseServer.players, player => player.name == user);
+
+        LoginError? refused = null;
+        Object.FindObjectOfType<ClientAPI>().Login(user, "not " + user, () => { }, error => refused = error);
+        World.Until(() => refused != null);
+        Assert.Equal(LoginError.InvalidCredentials, refused);
+    }
+
+    [Fact]
+    public void WithNoMasterTheErrorPanelShowsAndTheClientTriesAgain()
+    {
+        World.StartMaster();
+        Program.settings["master"] = "127.0.0.1:" + World.FreePort();
+        World.StartClient(World.NewUser());
+        ConnectServer connect = Object.FindObjectOfType<ConnectServer>();
+
+        World.Until(() => connect.errorConnectingPanelLoading.activeSelf);
+        World.Run(0.2f);
+        Assert.Equal("Loading", SceneManager.loadedScene);
+        Assert.NotNull(Object.FindObjectOfType<ClientAPI>().masterServerClient);
+    }
+}
