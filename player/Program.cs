@@ -75,7 +75,7 @@ public static class Program
             commands.Enqueue(line);
     }
 
-    /// <summary>press Script Method [args] | stick h v | key KeyCode | show Script [field] | quit</summary>
+    /// <summary>press Script Method [args] | tap Script n | stick h v | key KeyCode | show Script [field] | quit</summary>
     static void Command(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -87,6 +87,9 @@ public static class Program
             {
                 case "press" when words.Length >= 3:
                     Press(Find(words[1]), words[2], words[3..]);
+                    break;
+                case "tap" when words.Length == 3:
+                    Tap(Find(words[1]), int.Parse(words[2]));
                     break;
                 case "stick" when words.Length == 3:
                     foreach (Joystick joystick in Scripts<Joystick>())
@@ -105,7 +108,7 @@ public static class Program
                     Engine.quitRequested = true;
                     break;
                 default:
-                    Console.WriteLine("commands: press Script Method [args] | stick h v | key KeyCode | show Script [field] | quit");
+                    Console.WriteLine("commands: press Script Method [args] | tap Script n | stick h v | key KeyCode | show Script [field] | quit");
                     break;
             }
         }
@@ -146,6 +149,29 @@ public static class Program
         object result = m.Invoke(m.IsStatic ? null : script, values);
         if (m.ReturnType != typeof(void))
             Console.WriteLine(method + " -> " + Describe(result));
+    }
+
+    /// <summary>Taps the n-th button (from 0) of the active ones under the script's object, as a
+    /// touch on an entry of a list that the script filled does.</summary>
+    static void Tap(MonoBehaviour script, int n)
+    {
+        List<UnityEngine.UI.Button> buttons = new List<UnityEngine.UI.Button>();
+        Buttons(script.transform, buttons);
+        if (n < 0 || n >= buttons.Count)
+            throw new ArgumentException(script.GetType().Name + " has " + buttons.Count + " buttons");
+        buttons[n].onClick.Invoke();
+    }
+
+    static void Buttons(Transform parent, List<UnityEngine.UI.Button> found)
+    {
+        foreach (Transform child in parent)
+        {
+            if (!child.gameObject.activeSelf)
+                continue;
+            if (child.gameObject.components.Find(c => c is UnityEngine.UI.Button) is UnityEngine.UI.Button button && button)
+                found.Add(button);
+            Buttons(child, found);
+        }
     }
 
     /// <summary>Prints the script's public fields: a Text its text, a GameObject whether it is active,

@@ -1,6 +1,7 @@
 // The scenes of the game: which objects and scripts each holds. The engine's scene files are not
 // in the sources; the engine stand-in gives every reference left null a blank placeholder, so a
 // scene only makes the objects that carry a script and points at them the fields the code reads.
+using System.Reflection;
 using MasterServerKit;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -26,22 +27,84 @@ public static class Scenes
         return (parts[0], int.Parse(parts[1]));
     }
 
+    /// <summary>A scene object: its art and children are not in the sources, so it is a blank
+    /// placeholder, as the references the scene leaves null are.</summary>
+    static GameObject Blank(string name)
+    {
+        return new GameObject(name) { placeholder = true };
+    }
+
     /// <summary>A panel that the scene shows only when the code opens it.</summary>
     static GameObject Hidden(string name)
     {
-        GameObject panel = new GameObject(name);
+        GameObject panel = Blank(name);
         panel.SetActive(false);
         return panel;
     }
 
+    /// <summary>Points the named GameObject fields of script at hidden panels.</summary>
+    static T Hide<T>(T script, params string[] fields)
+    {
+        foreach (string field in fields)
+            typeof(T).GetField(field).SetValue(script, Hidden(field));
+        return script;
+    }
+
+    static GameObject List<T>(string name, Transform parent) where T : MonoBehaviour
+    {
+        GameObject list = Hidden(name);
+        list.AddComponent<T>();
+        list.transform.SetParent(parent);
+        return list;
+    }
+
+    static T HideAll<T>(T script)
+    {
+        foreach (FieldInfo field in typeof(T).GetFields())
+            if (!field.IsStatic && field.FieldType == typeof(GameObject))
+                field.SetValue(script, Hidden(field.Name));
+        return script;
+    }
+
+    /// <summary>The main menu: profile, shop, packs, offers, coins, ball pass, inventory,
+    /// achievements, settings and the Play button. The panels that the code opens start hidden.</summary>
     static void MainMenu()
     {
+        Hide(Blank("Menu").AddComponent<MenuController>(), "StorePanel", "InventoryPanel", "TrailsPanel", "friendsPanel",
+            "achievementPanel", "rankPanel", "SphereInventory", "BallPassPanel", "FadeOutAllPanels", "SettingsPanel",
+            "errorConnectingPanelInGame", "expAumentadaText", "backGroundMenuIMG", "FadeOutInventoryPanel", "openQuitGamePanel",
+            "howToPlayGuidePanel");
+        ItemsDb items = Hide(Blank("ItemsDb").AddComponent<ItemsDb>(), "areYouSureItemsPanel", "areYouSureItemsPackPanel",
+            "areYouSurePanelFadeOut", "buySumosOrWatchVideoPanel", "buyOrVideoFadeOutPanel");
+        items.PanelComprado = Blank("PanelComprado");
+        items.PanelComprado.tag = "GreyPanel";
+        Hide(Blank("Shop").AddComponent<ShopController>(), "SkinsPanel", "WeaponsPanel", "AccesoriesPanel", "TrailsPanel",
+            "buyCoinsPanel", "fadeOutBuyCoinsPanel", "backToAllObjectsPanelButton", "buyBallPassPanel", "buyBallPassPanelFadeOut",
+            "boughtBallPassPanel", "noMoreAdsPanel");
+        Blank("BuyCoins").AddComponent<BuyCoins>();
+        Blank("InAppManager").AddComponent<InAppManager>();
+        // The four lists share a parent whose first child holds the equipped slots (look, weapon,
+        // complement, trail); each list is the panel the inventory opens for it, hidden until then,
+        // and its first child is its scrolled content.
+        InventoryController inventory = Blank("Inventory").AddComponent<InventoryController>();
+        Transform lists = Blank("InventoryLists").transform;
+        inventory.ObjectsEquippedPanel = Blank("EquippedSlots");
+        inventory.ObjectsEquippedPanel.transform.SetParent(lists);
+        inventory.AllMySkinsPanel = List<SkinsInventory>("AllMySkinsPanel", lists);
+        inventory.AllMyWeaponsPanel = List<WeaponsInventory>("AllMyWeaponsPanel", lists);
+        inventory.AllMyAccesoriesPanel = List<ComplementsInventory>("AllMyAccesoriesPanel", lists);
+        inventory.AllMyTrailsPanel = List<TrailsInventory>("AllMyTrailsPanel", lists);
+        HideAll(Blank("Achievements").AddComponent<AchievementsController>());
+        HideAll(Blank("BallPass").AddComponent<BallPass>());
+        Hide(Blank("Settings").AddComponent<SettingsController>(), "LanguagePanel", "CloseLanguagePanelButton");
+        Hide(Blank("AudioButtons").AddComponent<FixAudioButtons>(), "sfxOffIMG", "musicOffIMG");
+        Hide(Blank("Play").AddComponent<PlayGame>(), "queuePanel");
     }
 
     /// <summary>The master server: sign-in, the players' database, matchmaking.</summary>
     static void Master()
     {
-        new GameObject("MasterServer").AddComponent<MasterServer>().port = int.Parse(Setting("port", "7777"));
+        Blank("MasterServer").AddComponent<MasterServer>().port = int.Parse(Setting("port", "7777"));
     }
 
     /// <summary>The client's first scene: one object, kept across scenes by ClientAPI, with the
@@ -49,7 +112,7 @@ public static class Scenes
     /// music, stoppable sfx, thunder/bomb, in that order).</summary>
     static void Loading()
     {
-        GameObject loading = new GameObject("Loading");
+        GameObject loading = Blank("Loading");
         for (int i = 0; i < 5; i++)
             loading.AddComponent<AudioSource>();
         loading.AddComponent<AudioManager>();

@@ -362,6 +362,26 @@ skinSprite600, skinSprite601, skinSprite602, skinSprite603, skinSprite604;
         buySumosOrWatchVideoPanel.SetActive(true);
     }
 
+    /// <summary>
+    /// The watch-a-video button of the buy-coins-or-watch-video panel: the master says whether
+    /// another ad may be shown today (and credits it); then the ad plays, or the no-more-ads panel
+    /// shows.
+    /// </summary>
+    public void WatchVideo()
+    {
+        clientApi.GetComponent<DatabaseClientAddon>().CanShowAds(-1, (canShow) =>
+        {
+            if (canShow == 1)
+            {
+                VideoAd.Show(AdsViewed);
+            }
+            else
+            {
+                ShopController.instance.OpenNoMoreAdsPanel();
+            }
+        });
+    }
+
     public void AdsViewed()
     {
         SmoothCoins(coins, coins + 2);
