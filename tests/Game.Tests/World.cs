@@ -46,6 +46,39 @@ public static class World
         Load("Loading");
     }
 
+    /// <summary>Runs frames for a short real time, so that messages in flight are answered.</summary>
+    public static void Settle()
+    {
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        while (clock.Elapsed.TotalSeconds < 0.3)
+        {
+            Engine.Frame(Step);
+            System.Threading.Thread.Sleep(1);
+        }
+    }
+
+    /// <summary>A registered player with coins, signed in on a client in the main menu with its
+    /// items listed.</summary>
+    public static string Menu(int coins = 0)
+    {
+        string user = NewUser();
+        DatabaseTests.Call<string>((ok, error) => MasterServerKit.DatabaseService.Register(user, user, user, ok, e => error(e.ToString())));
+        if (coins > 0)
+            DatabaseTests.Call<int>((ok, error) => MasterServerKit.DatabaseService.BuyCoins(user, coins, ok, error));
+        SignIn(user);
+        return user;
+    }
+
+    /// <summary>A fresh master and client (as new processes), the client signing in as user.</summary>
+    public static void SignIn(string user)
+    {
+        StartMaster();
+        SkinsInventory.itemList = null;
+        StartClient(user);
+        Until(() => SkinsInventory.itemList != null && ItemsDb.instance.usernameText.text == user);
+        Settle();
+    }
+
     public static string NewUser()
     {
         return "u" + System.Guid.NewGuid().ToString("N").Substring(0, 12);
