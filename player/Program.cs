@@ -35,10 +35,10 @@ public static class Program
                 SceneManager.LoadScene("Master");
                 break;
             case "game":
-                Console.WriteLine(role + ": not in this build yet");
-                return 1;
+                SceneManager.LoadScene("Game");
+                break;
             default:
-                Console.WriteLine("usage: master --port P | game --master IP:PORT --host IP --port P | client --master IP:PORT --user NAME");
+                Console.WriteLine("usage: master --port P | game --master IP:PORT --host IP --port P [--map 1-7] | client --master IP:PORT --user NAME");
                 return 1;
         }
         Run();

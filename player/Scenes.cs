@@ -13,6 +13,13 @@ public static class Scenes
         SceneManager.Register("Loading", Loading);
         SceneManager.Register("Master", Master);
         SceneManager.Register("MainMenu", MainMenu);
+        SceneManager.Register("Game", Game);
+        string[] maps = { "CatMap", "IceMap", "ChessMap", "DartMap", "StumpMap", "ArabicMap", "StadiumMap" };
+        for (int i = 0; i < maps.Length; i++)
+        {
+            int map = i + 1;
+            SceneManager.Register(maps[i], () => Map(map));
+        }
     }
 
     static string Setting(string name, string otherwise)
@@ -99,6 +106,23 @@ public static class Scenes
         Hide(Blank("Settings").AddComponent<SettingsController>(), "LanguagePanel", "CloseLanguagePanelButton");
         Hide(Blank("AudioButtons").AddComponent<FixAudioButtons>(), "sfxOffIMG", "musicOffIMG");
         Hide(Blank("Play").AddComponent<PlayGame>(), "queuePanel");
+    }
+
+    /// <summary>A game server: the kit's (MyGameServer), registered with the master, and the ball
+    /// game's server logic.</summary>
+    static void Game()
+    {
+        GameObject game = Blank("GameServer");
+        MyGameServer server = game.AddComponent<MyGameServer>();
+        server.port = int.Parse(Setting("port", "7780"));
+        server.ip = Setting("host", "127.0.0.1");
+        (server.masterServerIp, server.masterServerPort) = Address("master");
+        game.AddComponent<BallGameServer>().mapId = int.Parse(Setting("map", "0"));
+    }
+
+    /// <summary>A map scene (1 cat, 2 ice, 3 chess, 4 dart, 5 stump, 6 arabic, 7 stadium).</summary>
+    static void Map(int map)
+    {
     }
 
     /// <summary>The master server: sign-in, the players' database, matchmaking.</summary>

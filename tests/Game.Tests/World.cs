@@ -24,6 +24,7 @@ public static class World
         AudioManager.audioMusicMuted = false;
         ItemsDb.logueado = false;
         ItemsDb.started = false;
+        PlayGame.buttonClicked = false;
         typeof(ConnectServer).GetField("started", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         Scenes.RegisterAll();
         Load(scene);
