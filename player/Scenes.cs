@@ -117,12 +117,91 @@ public static class Scenes
         server.port = int.Parse(Setting("port", "7780"));
         server.ip = Setting("host", "127.0.0.1");
         (server.masterServerIp, server.masterServerPort) = Address("master");
-        game.AddComponent<BallGameServer>().mapId = int.Parse(Setting("map", "0"));
+        BallGameServer ball = game.AddComponent<BallGameServer>();
+        ball.mapId = int.Parse(Setting("map", "0"));
+        ball.arenaRadius = float.Parse(Setting("radius", "8"), System.Globalization.CultureInfo.InvariantCulture);
+        ball.roundSeconds = float.Parse(Setting("round", "90"), System.Globalization.CultureInfo.InvariantCulture);
     }
 
-    /// <summary>A map scene (1 cat, 2 ice, 3 chess, 4 dart, 5 stump, 6 arabic, 7 stadium).</summary>
+    /// <summary>A map scene (1 cat, 2 ice, 3 chess, 4 dart, 5 stump, 6 arabic, 7 stadium): the
+    /// ball controller with the four balls at the game server's spawn points, the joystick, the
+    /// items, the roulette, the great gift, the start countdown and the map's controller.</summary>
     static void Map(int map)
     {
+        BallController game = Blank("BallController").AddComponent<BallController>();
+        GameObject[] players = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            players[i] = Blank("client_player" + (i + 1));
+            players[i].tag = "Player" + (i + 1);
+            players[i].transform.position = BallGameServer.spawnPoints[i];
+            players[i].AddComponent<Rigidbody>();
+        }
+        (game.client_player1, game.client_player2, game.client_player3, game.client_player4) = (players[0], players[1], players[2], players[3]);
+        game.joystick = Blank("Joystick").AddComponent<Joystick>();
+        game.bomb = Item<Bomb>("bomb");
+        game.thunderClap = Item<ThunderClap>("thunderClap");
+        game.changeControlls2000 = Item<ChangeControlls2000>("changeControlls2000");
+        game.ghost = Item<Ghost>("ghost");
+        game.banana = Item<Banana>("banana");
+        game.banana.GetComponent<Banana>().bananaPrefab = Prefab<BananaColliders>("bananaPrefab", "Banana");
+        game.cake = Item<Cake>("cake");
+        game.ultraSweetCandy = Item<UltraSweetCandy>("ultraSweetCandy");
+        game.star = Item<Star>("star");
+        game.changeSize = Item<ChangeSize>("changeSize");
+        // The roulette: one reel of seven symbols on a panel high on the screen.
+        Slots slots = Blank("Slots").AddComponent<Slots>();
+        slots.transform.position = new Vector3(0, 450, 0);
+        Reel reel = Blank("Reel").AddComponent<Reel>();
+        reel.transform.SetParent(slots.transform, false);
+        for (int i = 0; i < 7; i++)
+            Blank("Symbol" + i).transform.SetParent(reel.transform, false);
+        slots.reel = new[] { reel };
+        Blank("GreatGift").AddComponent<GreatGift>().GreatGiftPrefab = Prefab<GreatGiftColliders>("GreatGiftPrefab", "GreatGift");
+        Blank("CountDown").AddComponent<CountDown>();
+        GameObject controller = Blank("MapController");
+        switch (map)
+        {
+            case BallController.CAT:
+                controller.AddComponent<CatMapController>();
+                break;
+            case BallController.ICE:
+                IceMapController ice = controller.AddComponent<IceMapController>();
+                for (int i = 0; i < 6; i++)
+                    ice.anim.Add(Blank("floor" + i).AddComponent<Animator>());
+                for (int i = 0; i < 4; i++)
+                    ice.animFase2.Add(Blank("penguinSide" + i).AddComponent<Animator>());
+                break;
+            case BallController.CHESS:
+                controller.AddComponent<ChessMap>();
+                break;
+            case BallController.DART:
+                controller.AddComponent<DartMapController>();
+                break;
+            case BallController.STUMP:
+                controller.AddComponent<StumpMapController>();
+                break;
+            case BallController.ARABIC:
+                controller.AddComponent<ArabicMapController>();
+                break;
+            default:
+                controller.AddComponent<StadiumMapController>();
+                break;
+        }
+    }
+
+    static GameObject Item<T>(string name) where T : MonoBehaviour
+    {
+        return Blank(name).AddComponent<T>().gameObject;
+    }
+
+    /// <summary>A prefab carrying a script: an asset outside the scene that the code instantiates.</summary>
+    static GameObject Prefab<T>(string name, string tag) where T : MonoBehaviour
+    {
+        GameObject prefab = Engine.MakeAsset(Blank(name));
+        prefab.tag = tag;
+        prefab.AddComponent<T>();
+        return prefab;
     }
 
     /// <summary>The master server: sign-in, the players' database, matchmaking.</summary>

@@ -166,7 +166,7 @@ namespace MasterServerKit
         public int masterServerPort;
         public string ip;
         public int maxPlayers = 4;
-        NetworkClient master;
+        internal NetworkClient master;
 
         protected override void RegisterHandlers()
         {

@@ -95,7 +95,7 @@ namespace UnityEngine
         /// <summary>Brings the scripts of go's hierarchy in line with its active and enabled state.</summary>
         internal static void Refresh(GameObject go)
         {
-            if (building || !go)
+            if (building || !go || go.asset)
                 return;
             bool active = go.activeInHierarchy;
             foreach (Component c in go.components.ToArray())
@@ -254,7 +254,7 @@ namespace UnityEngine
         internal static void BuildScene(Action build)
         {
             foreach (GameObject go in objects.ToArray())
-                if (go.transform.parent == null && !go.kept)
+                if (!go.transform.root.gameObject.kept)
                     DestroyNow(go);
             Time.timeSinceLevelLoad = 0;
             int first = objects.Count;
@@ -274,6 +274,14 @@ namespace UnityEngine
             foreach (GameObject go in objects.GetRange(first, objects.Count - first))
                 if (go.transform.parent == null)
                     Refresh(go);
+        }
+
+        internal static GameObject MakeAsset(GameObject go)
+        {
+            go.placeholder = true;
+            go.asset = true;
+            objects.Remove(go);
+            return go;
         }
 
         internal static GameObject GameObjectOf(Object o)

@@ -122,7 +122,8 @@ namespace UnityEngine
     }
 
     /// <summary>Scenes and prefabs are not in the sources: when a scene is built, each serialised
-    /// reference of a script that is still null gets a blank object named after the field.</summary>
+    /// reference of a script that is still null gets a blank object named after the field. It may
+    /// stand for a prefab, so it is an asset: it outlives the scene, as prefabs do.</summary>
     static class Placeholders
     {
         internal static bool Serialized(FieldInfo f)
@@ -148,8 +149,7 @@ namespace UnityEngine
                 return null;
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
-                GameObject go = new GameObject(name);
-                go.placeholder = true;
+                GameObject go = Engine.MakeAsset(new GameObject(name));
                 if (type == typeof(GameObject))
                     return go;
                 return go.GetComponent(type);

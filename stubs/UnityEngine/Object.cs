@@ -104,6 +104,9 @@ namespace UnityEngine
         /// <summary>A blank stand-in for a scene reference that the sources do not hold.</summary>
         internal bool placeholder;
         internal bool kept;
+        /// <summary>A prefab or other asset: outside the scenes, so no scene load destroys it, no
+        /// search finds it and its scripts do not run; its clones are scene objects.</summary>
+        internal bool asset;
 
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";

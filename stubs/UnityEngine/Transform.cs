@@ -85,6 +85,8 @@ namespace UnityEngine
             {
                 GameObject child = new GameObject(name + " child " + children.Count);
                 child.placeholder = true;
+                if (gameObject.asset)
+                    Engine.MakeAsset(child);
                 child.transform.SetParent(this, false);
             }
             if (index < 0 || index >= children.Count)
