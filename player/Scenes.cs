@@ -195,12 +195,15 @@ public static class Scenes
         return Blank(name).AddComponent<T>().gameObject;
     }
 
-    /// <summary>A prefab carrying a script: an asset outside the scene that the code instantiates.</summary>
+    /// <summary>A prefab, an asset outside the scene that the code instantiates: a tagged object
+    /// whose child carries the script (the script removes its parent).</summary>
     static GameObject Prefab<T>(string name, string tag) where T : MonoBehaviour
     {
         GameObject prefab = Engine.MakeAsset(Blank(name));
         prefab.tag = tag;
-        prefab.AddComponent<T>();
+        GameObject child = Engine.MakeAsset(Blank(name + "Collider"));
+        child.transform.SetParent(prefab.transform);
+        child.AddComponent<T>();
         return prefab;
     }
 

@@ -80,6 +80,13 @@ public static class World
         Settle();
     }
 
+    /// <summary>What the engine does when a collider enters or leaves a trigger; the physics
+    /// stand-in detects no overlaps, so a test makes the call.</summary>
+    public static void Trigger(MonoBehaviour script, string message, Collider other)
+    {
+        script.GetType().GetMethod(message, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(script, new object[] { other });
+    }
+
     public static string NewUser()
     {
         return "u" + System.Guid.NewGuid().ToString("N").Substring(0, 12);
