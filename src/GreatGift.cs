@@ -24,7 +24,6 @@ public class GreatGift : MonoBehaviour
             AudioManager.audioSourceSfx.PlayOneShot(AudioManager.Instance.greatGiftSoundDos, AudioManager.Instance.highVolume);
         }
 
-        AudioManager.audioSourceSfx.PlayOneShot(AudioManager.Instance.greatGiftSoundUno, AudioManager.Instance.highVolume);
         // The gift appears at y = 20 above the given point, and only the height is replaced.
         circlePosition.y = 20;
         // The -90 degree rotation about x is applied to the prefab on spawn.

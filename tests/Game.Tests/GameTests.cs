@@ -118,6 +118,11 @@ public class GameTests
             Assert.True(match.Game.changeControlls2000Used);
             World.Run(5f);
             Assert.False(match.Game.changeControlls2000Used);
+
+            // Either of the gift's two sounds plays, picked at random.
+            for (int i = 0; i < 60 && AudioManager.audioSourceSfx.lastOneShot != AudioManager.Instance.greatGiftSoundDos; i++)
+                GreatGift.instance.GreatGiftSpawn(Vector3.zero);
+            Assert.Same(AudioManager.Instance.greatGiftSoundDos, AudioManager.audioSourceSfx.lastOneShot);
         }
     }
 
