@@ -18,6 +18,9 @@ namespace MasterServerKit
             NetworkServer.RegisterHandler(DatabaseNetworkProtocol.RequestOffersProperty, OnRequestOffersProperty);
             NetworkServer.RegisterHandler(1013, OnAchievementsReceived);
             NetworkServer.RegisterHandler(1017, OnCanShowAdsReceived);
+            NetworkServer.RegisterHandler(DatabaseNetworkProtocol.RequestIntProperty, OnRequestIntProperty);
+            NetworkServer.RegisterHandler(DatabaseNetworkProtocol.SetIntProperty, OnSetIntProperty);
+            NetworkServer.RegisterHandler(DatabaseNetworkProtocol.RequestStringProperty, OnRequestStringProperty);
         }
 
         protected override void UnregisterNetworkHandlers()
@@ -34,6 +37,9 @@ namespace MasterServerKit
             NetworkServer.UnregisterHandler(DatabaseNetworkProtocol.RequestOffersProperty);
             NetworkServer.UnregisterHandler(1013);
             NetworkServer.UnregisterHandler(1017);
+            NetworkServer.UnregisterHandler(DatabaseNetworkProtocol.RequestIntProperty);
+            NetworkServer.UnregisterHandler(DatabaseNetworkProtocol.SetIntProperty);
+            NetworkServer.UnregisterHandler(DatabaseNetworkProtocol.RequestStringProperty);
         }
 
         protected virtual void OnAchievementsReceived(NetworkMessage netMsg)

@@ -49,4 +49,25 @@ public class SignInTests
         Assert.Equal("Loading", SceneManager.loadedScene);
         Assert.NotNull(Object.FindObjectOfType<ClientAPI>().masterServerClient);
     }
+
+    [Fact]
+    public void PerUserPropertiesAreAnsweredByTheMaster()
+    {
+        string user = World.Menu();
+        DatabaseClientAddon database = Object.FindObjectOfType<DatabaseClientAddon>();
+        DatabaseTests.Call<string>((ok, error) => DatabaseService.SetStringProperty(user, "title", "champ", ok, error));
+
+        int? answer = null;
+        database.SetIntProperty("wins", 4, -1, value => answer = value);
+        World.Until(() => answer == 4);
+        answer = null;
+        database.GetIntProperty("wins", -1, value => answer = value);
+        World.Until(() => answer == 4);
+        answer = null;
+        database.GetIntProperty("losses", -1, value => answer = value);
+        World.Until(() => answer == -1);
+        string title = null;
+        database.GetStringProperty("title", "none", value => title = value);
+        World.Until(() => title == "champ");
+    }
 }
