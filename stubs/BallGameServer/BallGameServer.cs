@@ -63,6 +63,12 @@ public class BallGameServer : MonoBehaviour
         NetworkServer.RegisterHandler(ProtocolsBall.ObjectUsed, OnObjectUsed);
     }
 
+    /// <summary>Sets a message's numbered field (position1, PlayerName3, ...).</summary>
+    static void Set(MessageBase msg, string field, object value)
+    {
+        msg.GetType().GetField(field).SetValue(msg, value);
+    }
+
     void SendToAll(short msgType, MessageBase msg)
     {
         foreach (Slot slot in slots)
@@ -92,7 +98,7 @@ public class BallGameServer : MonoBehaviour
         {
             PlayerNumMessage player = i < slots.Count ? slots[i].loadout : new PlayerNumMessage { playerSkin = 1, playerWeapon = 1000, PlayerComplement = 2000, PlayerTrail = 3000, PlayerName = "" };
             foreach ((string field, object value) in new (string, object)[] { ("playerSkin", player.playerSkin), ("playerWeapon", player.playerWeapon), ("playerComplement", player.PlayerComplement), ("playerTrail", player.PlayerTrail), ("PlayerName", player.PlayerName) })
-                typeof(StartGameMessage).GetField(field + (i + 1)).SetValue(start, value);
+                Set(start, field + (i + 1), value);
         }
         SendToAll(ProtocolsBall.StartGame, start);
         Debug.Log("Game on map " + map + " for " + slots.Count + " players");
@@ -256,10 +262,10 @@ public class BallGameServer : MonoBehaviour
             Slot slot = i < slots.Count ? slots[i] : null;
             string n = (i + 1).ToString();
             Vector3 position = slot == null ? emptySlot : slot.live ? slot.ball.position : Vector3.zero;
-            typeof(StateMessage).GetField("position" + n).SetValue(state, position);
-            typeof(StateMessage).GetField("rotation" + n).SetValue(state, slot != null ? slot.ball.rotation : Quaternion.identity);
-            typeof(StateMessage).GetField("velocity" + n).SetValue(state, slot != null && slot.live ? slot.ball.velocity : Vector3.zero);
-            typeof(StateMessage).GetField("angular_velocity" + n).SetValue(state, slot != null && slot.live ? slot.ball.angularVelocity : Vector3.zero);
+            Set(state, "position" + n, position);
+            Set(state, "rotation" + n, slot != null ? slot.ball.rotation : Quaternion.identity);
+            Set(state, "velocity" + n, slot != null && slot.live ? slot.ball.velocity : Vector3.zero);
+            Set(state, "angular_velocity" + n, slot != null && slot.live ? slot.ball.angularVelocity : Vector3.zero);
         }
         SendToAll(ProtocolsBall.State, state);
     }
@@ -321,10 +327,10 @@ public class BallGameServer : MonoBehaviour
             Slot slot = i < slots.Count ? slots[i] : null;
             Player player = slot == null ? null : BaseServer.players.Find(p => p.connection == slot.connection);
             string n = (i + 1).ToString();
-            typeof(AchievementsAndExperienceMessage).GetField("player" + n + "Name").SetValue(report, player != null ? player.name : "");
-            typeof(AchievementsAndExperienceMessage).GetField("player" + n + "BallPass").SetValue(report, slot != null ? (float)slot.loadout.ballPass : 0f);
-            typeof(AchievementsAndExperienceMessage).GetField("expPlayer" + n).SetValue(report, slot != null ? slot.total * XpPerPoint : 0);
-            typeof(AchievementsAndExperienceMessage).GetField("achievementsPlayer" + n).SetValue(report, new[] { slot != null ? 1 : 0, 0, 0, 0, 0, 0, 0 });
+            Set(report, "player" + n + "Name", player != null ? player.name : "");
+            Set(report, "player" + n + "BallPass", slot != null ? (float)slot.loadout.ballPass : 0f);
+            Set(report, "expPlayer" + n, slot != null ? slot.total * XpPerPoint : 0);
+            Set(report, "achievementsPlayer" + n, new[] { slot != null ? 1 : 0, 0, 0, 0, 0, 0, 0 });
         }
         GetComponent<GameServer>().master.Send(ProtocolsBall.AchievementsAndExperienceMessage, report);
     }

@@ -94,7 +94,6 @@ namespace UnityEngine.Networking
 
         public byte ReadByte() { return reader.ReadByte(); }
         public bool ReadBoolean() { return reader.ReadBoolean(); }
-        public short ReadInt16() { return reader.ReadInt16(); }
         public ushort ReadUInt16() { return reader.ReadUInt16(); }
         public int ReadInt32() { return reader.ReadInt32(); }
         public float ReadSingle() { return reader.ReadSingle(); }

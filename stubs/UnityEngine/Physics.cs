@@ -121,10 +121,5 @@ namespace UnityEngine
             else
                 ignored.Remove(pair);
         }
-
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2)
-        {
-            return ignored.Contains((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
-        }
     }
 }
