@@ -128,7 +128,7 @@ public static class Scenes
     /// items, the roulette, the great gift, the start countdown and the map's controller.</summary>
     static void Map(int map)
     {
-        BallController game = Blank("BallController").AddComponent<BallController>();
+        BallController game = Hide(Blank("BallController").AddComponent<BallController>(), "rankingPanel");
         GameObject[] players = new GameObject[4];
         for (int i = 0; i < 4; i++)
         {

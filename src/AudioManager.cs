@@ -229,8 +229,7 @@ public class AudioManager : MonoBehaviour
         audioSourceSfx.Stop();
         audioSourceSfx.PlayOneShot(clickButton);
         audioSourceMusicMenu.mute = false;
-        // Unmuting always restarts the menu track, even in a scene that used the game music
-        // source, which stays muted.
+        audioSourceMusicGame.mute = false;
         audioSourceMusicMenu.clip = MenuMusic;
         audioSourceMusicMenu.Play();
 

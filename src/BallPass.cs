@@ -1,3 +1,4 @@
+using MasterServerKit;
 using UnityEngine;
 
 /// <summary>
@@ -45,11 +46,16 @@ public class BallPass : MonoBehaviour
     }
 
     /// <summary>
-    /// Right after the pass is bought: the premium rewards and coins of the levels already reached.
+    /// Right after the pass is bought: the premium rewards of the levels already reached, then the
+    /// profile as the master holds it (the price taken off), then the coins of those levels.
     /// </summary>
     public void NextGiftBuyBallPassNow()
     {
         ItemsDb.instance.GetAllBallPassItems(level);
-        ItemsDb.instance.GetAllCoinsBattlePassBuyed(level);
+        FindObjectOfType<ClientAPI>().ListAllItems(new int[0], (itemsHaved) =>
+        {
+            ItemsDb.instance.SetItemsDisplay(itemsHaved);
+            ItemsDb.instance.GetAllCoinsBattlePassBuyed(level);
+        });
     }
 }

@@ -63,12 +63,10 @@ public partial class ChessMap : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Does not clear the Rigidbody velocity or lastDistance, so a queen moving during a reset
-    /// keeps its velocity from the fixed start point.
-    /// </summary>
     public void ResetQueen()
     {
+        QueenRigidBody.velocity = Vector3.zero;
+        lastDistance = Mathf.Infinity;
         entrar = false;
         transform.position = new Vector3(0.491f, 1.606f, -0.809f);
         StopAllCoroutines();

@@ -37,8 +37,7 @@ public partial class RotateWeaponComplementPlayer : MonoBehaviour
 
     public void FixedUpdate()
     {
-        // Both axes have to be nonzero, so input along only one pure axis keeps the last angle.
-        if((BallController.instance.joystick.Horizontal != 0f) && (BallController.instance.joystick.Vertical != 0f)){
+        if((BallController.instance.joystick.Horizontal != 0f) || (BallController.instance.joystick.Vertical != 0f)){
             // This uses the same mirrored-x formula as the other players' version, so both show
             // the same angle for the same direction.
             float angle = Mathf.Atan2(BallController.instance.joystick.Vertical, BallController.instance.joystick.Horizontal * -1) * 180f / Mathf.PI;

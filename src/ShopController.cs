@@ -115,7 +115,7 @@ public class ShopController : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns to the all-objects view, but TrailsPanel is left as it was.
+    /// Returns to the all-objects view.
     /// </summary>
     public void CloseBuyCoinsPanel()
     {
@@ -125,6 +125,7 @@ public class ShopController : MonoBehaviour
         WeaponsPanel.SetActive(false);
         AccesoriesPanel.SetActive(false);
         SkinsPanel.SetActive(false);
+        TrailsPanel.SetActive(false);
     }
 
     /// <summary>

@@ -17,6 +17,10 @@ public class GameTests
             match.Game.joystick.Horizontal = 1;
             World.Until(() => Match.Position(match.LastState(other), match.Me).x > start.x + 0.5f);
             Assert.True(match.Game.GetSmoothPlayerObject(match.Me).transform.position.x > start.x + 0.5f);
+            // A push along one axis turns the local weapon to face it.
+            foreach (Transform child in match.Game.GetSmoothPlayerObject(match.Me).transform)
+                if (child.name == "weapon1000(Clone)")
+                    Assert.Equal((ItemsDb.instance.GetWeaponRotation(1000).eulerAngles.y + 270f) % 360f, child.eulerAngles.y, 1);
 
             int theirs = match.numbers[0];
             Vector3 theirStart = BallGameServer.spawnPoints[theirs - 1];
@@ -158,6 +162,7 @@ public class GameTests
         using (Match match = new Match(BallController.STADIUM, 3))
         {
             Peer other = match.others[0];
+            Assert.False(match.Game.rankingPanel.activeSelf);
             match.Push(other, 1, 1);
             RondaAcabadaMessage first = other.Next<RondaAcabadaMessage>(ProtocolsBall.RondaAcabada);
             int[] round = { first.rankingRondaPlayer1, first.rankingRondaPlayer2, first.rankingRondaPlayer3, first.rankingRondaPlayer4 };

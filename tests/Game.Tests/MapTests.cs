@@ -8,7 +8,7 @@ public class MapTests
     {
         World.Start("Loading");
         Object.DontDestroyOnLoad(AudioManager.Instance);
-        SceneManager.Register("TestMap", () => new GameObject("Map").AddComponent<T>());
+        SceneManager.Register("TestMap", () => new GameObject("Map").AddComponent<Rigidbody>().gameObject.AddComponent<T>());
         World.Load("TestMap");
         return Object.FindObjectOfType<T>();
     }
@@ -36,6 +36,34 @@ public class MapTests
         Assert.False(stump.allowCollision);
         World.Run(0.7f);
         Assert.Equal(0, stump.axeAnimator.GetInteger("RandomAnim"));
+    }
+
+    [Fact]
+    public void TheQueenStopsPastItsTargetAndARoundsResetStopsItMidCharge()
+    {
+        ChessMap chess = Map<ChessMap>();
+        Rigidbody queen = chess.GetComponent<Rigidbody>();
+        Vector3 target = new Vector3(3.491f, 1.606f, -0.809f);
+        void Charge(float seconds)
+        {
+            for (float t = 0; t < seconds; t += World.Step)
+            {
+                Physics.Simulate(World.Step);
+                Engine.Frame(World.Step);
+            }
+        }
+
+        chess.StartAnimation(target);
+        Charge(4.2f);
+        Assert.NotEqual(Vector3.zero, queen.velocity);
+        chess.ResetQueen();
+        Assert.Equal(Vector3.zero, queen.velocity);
+
+        chess.StartAnimation(target);
+        Charge(6f);
+        Assert.Equal(Vector3.zero, queen.velocity);
+        Assert.InRange(chess.transform.position.x, target.x, target.x + 0.1f);
+        Assert.Same(AudioManager.Instance.choqueReina, AudioManager.audioSourceSfx.lastOneShot);
     }
 
     [Fact]

@@ -177,6 +177,8 @@ public class MenuTests
         World.Until(() => ItemsDb.GetBallPass() == 1);
         World.Settle();
         Assert.Subset(new HashSet<int>(Stored(user)), new HashSet<int> { 604, 1600, 2601, 3608 });
+        Assert.Equal(160, Coins());
+        Assert.Contains(604, SkinsInventory.itemList);
 
         Items.BuyBallPassLevel();
         World.Until(() => BallPass.instance.level == 2);

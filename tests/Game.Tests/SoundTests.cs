@@ -37,7 +37,7 @@ public class SoundTests
 
         manager.UnMuteMusic();
         Assert.False(AudioManager.audioSourceMusicMenu.mute);
-        Assert.True(AudioManager.audioSourceMusicGame.mute);
+        Assert.False(AudioManager.audioSourceMusicGame.mute);
         Assert.Same(manager.MenuMusic, AudioManager.audioSourceMusicMenu.clip);
         Assert.True(AudioManager.audioSourceMusicMenu.isPlaying);
     }
