@@ -362,11 +362,7 @@ skinSprite600, skinSprite601, skinSprite602, skinSprite603, skinSprite604;
         buySumosOrWatchVideoPanel.SetActive(true);
     }
 
-    /// <summary>
-    /// The watch-a-video button of the buy-coins-or-watch-video panel: the master says whether
-    /// another ad may be shown today (and credits it); then the ad plays, or the no-more-ads panel
-    /// shows.
-    /// </summary>
+    //WatchVideo: the master says if another ad may be shown today (and credits it)
     public void WatchVideo()
     {
         clientApi.GetComponent<DatabaseClientAddon>().CanShowAds(-1, (canShow) =>
@@ -2286,9 +2282,7 @@ skinSprite600, skinSprite601, skinSprite602, skinSprite603, skinSprite604;
         return ListPrice(idObjeto);
     }
 
-    /// <summary>
-    /// The shop's own price of an item, offers aside; the master's database charges by it too.
-    /// </summary>
+    //Shop price without offers, the master charges by it too
     public static int ListPrice(int idObjeto)
     {
         switch (idObjeto)

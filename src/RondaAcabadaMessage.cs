@@ -16,7 +16,10 @@ public partial class RondaAcabadaMessage : MessageBase
     public int rankingPlayer2;
     public int rankingPlayer3;
     public int rankingPlayer4;
-    public Vector3 position1, position2, position3, position4;
+    public Vector3 position1;
+    public Vector3 position2;
+    public Vector3 position3;
+    public Vector3 position4;
 
 
     public override void Serialize(NetworkWriter writer)

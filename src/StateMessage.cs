@@ -8,10 +8,22 @@ public partial class StateMessage : MessageBase
     /// </summary>
     public uint tick_number;
     public byte ronda;
-    public Vector3 position1, position2, position3, position4;
-    public Quaternion rotation1, rotation2, rotation3, rotation4;
-    public Vector3 velocity1, velocity2, velocity3, velocity4;
-    public Vector3 angular_velocity1, angular_velocity2, angular_velocity3, angular_velocity4;
+    public Vector3 position1;
+    public Vector3 position2;
+    public Vector3 position3;
+    public Vector3 position4;
+    public Quaternion rotation1;
+    public Quaternion rotation2;
+    public Quaternion rotation3;
+    public Quaternion rotation4;
+    public Vector3 velocity1;
+    public Vector3 velocity2;
+    public Vector3 velocity3;
+    public Vector3 velocity4;
+    public Vector3 angular_velocity1;
+    public Vector3 angular_velocity2;
+    public Vector3 angular_velocity3;
+    public Vector3 angular_velocity4;
 
     public override void Serialize(NetworkWriter writer)
     {

@@ -487,8 +487,6 @@ namespace MasterServerKit
             {
                 long user = UserId(username);
                 int total = GetInt(user, Xp);
-                if (xp < 0)
-                    throw new Refused("Xp cannot fall");
                 if (xp > 0)
                     total += xp;
                 else

@@ -15,7 +15,6 @@ namespace MasterServerKit
         public static readonly short RequestPlayNow = 120;
         public static readonly short ResponsePlayNow = 121;
         public static readonly short RegisterGameServer = 130;
-        public static readonly short UnregisterGameServer = 131;
     }
 
     public class ClientAPI : MonoBehaviour

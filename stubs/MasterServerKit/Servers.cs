@@ -70,7 +70,6 @@ namespace MasterServerKit
             NetworkServer.RegisterHandler(MatchmakingNetworkProtocol.RequestPlayNow, OnPlayNow);
             NetworkServer.RegisterHandler(ProtocolsBall.CancelQueue, netMsg => Leave(netMsg.conn));
             NetworkServer.RegisterHandler(MatchmakingNetworkProtocol.RegisterGameServer, OnRegisterGameServer);
-            NetworkServer.RegisterHandler(MatchmakingNetworkProtocol.UnregisterGameServer, netMsg => DropGameServer(netMsg.conn));
         }
 
         void OnLogin(NetworkMessage netMsg)

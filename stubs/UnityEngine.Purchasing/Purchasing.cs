@@ -94,8 +94,8 @@ namespace UnityEngine.Purchasing
 
     public class ProductMetadata
     {
-        /// <summary>The store sets no price here: every product shows the same blank price.</summary>
-        public string localizedPriceString { get { return "0.00"; } }
+        /// <summary>The stand-in knows no price.</summary>
+        public string localizedPriceString { get { return ""; } }
     }
 
     public class Product

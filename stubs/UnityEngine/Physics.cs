@@ -2,7 +2,6 @@
 // game steps Physics.Simulate; there is no gravity and no collision, so the engine's trigger
 // calls (OnTriggerEnter/Exit) come from tests only.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -96,8 +95,6 @@ namespace UnityEngine
 
     public static class Physics
     {
-        static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
-
         /// <summary>Moves every non-kinematic body of an active object by step seconds.</summary>
         public static void Simulate(float step)
         {
@@ -108,18 +105,13 @@ namespace UnityEngine
                             body.Step(step);
         }
 
+        /// <summary>There are no collisions here, so there is nothing to ignore.</summary>
         public static void IgnoreLayerCollision(int layer1, int layer2)
         {
-            IgnoreLayerCollision(layer1, layer2, true);
         }
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
         {
-            var pair = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
-            if (ignore)
-                ignored.Add(pair);
-            else
-                ignored.Remove(pair);
         }
     }
 }

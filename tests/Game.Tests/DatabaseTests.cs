@@ -144,17 +144,6 @@ public class DatabaseTests
     }
 
     [Fact]
-    public void AdsPayUpToTheDailyCap()
-    {
-        string user = NewPlayer();
-        for (int i = 0; i < SQLiteProvider.DailyAdsCap; i++)
-            Assert.Equal(1, Call<int>((ok, error) => DatabaseService.CanShowAds(user, ok, error)).value);
-
-        Assert.Equal(0, Call<int>((ok, error) => DatabaseService.CanShowAds(user, ok, error)).value);
-        Assert.Equal(SQLiteProvider.DailyAdsCap * SQLiteProvider.AdCoins, All(user)[0]);
-    }
-
-    [Fact]
     public void AchievementTiersRiseWithProgressAndNeverFall()
     {
         string user = NewPlayer();

@@ -63,12 +63,6 @@ public sealed class Match : IDisposable
         World.Until(() => BallController.instance != null && Game.goAnimGame.GetBool("Animando"));
     }
 
-    /// <summary>The other player with that number.</summary>
-    public Peer Other(int number)
-    {
-        return others[numbers.IndexOf(number)];
-    }
-
     /// <summary>The latest state the other players were sent.</summary>
     public StateMessage LastState(Peer other)
     {

@@ -110,11 +110,13 @@ public class MenuTests
                 db.Open();
                 SqliteCommand command = db.CreateCommand();
                 command.CommandText = sql;
+                command.Parameters.AddWithValue("$item", 16);
+                command.Parameters.AddWithValue("$price", 40);
                 command.ExecuteNonQuery();
             }
         }
         World.Menu();
-        Sql("INSERT OR REPLACE INTO offers (item, price) VALUES (16, 40)");
+        Sql("INSERT OR REPLACE INTO offers (item, price) VALUES ($item, $price)");
         try
         {
             string user = World.Menu(60);
@@ -128,7 +130,7 @@ public class MenuTests
         }
         finally
         {
-            Sql("DELETE FROM offers WHERE item = 16");
+            Sql("DELETE FROM offers WHERE item = $item");
         }
     }
 
@@ -278,5 +280,7 @@ public class MenuTests
         Assert.True(menu.openQuitGamePanel.activeSelf);
         menu.CloseQuitGamePanel();
         Assert.False(menu.openQuitGamePanel.activeSelf);
+        menu.QuitGame();
+        Assert.True(Engine.quitRequested);
     }
 }

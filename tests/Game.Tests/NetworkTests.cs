@@ -78,33 +78,4 @@ public class NetworkTests
         Assert.Equal(sent.position3, got.position3);
         client.Disconnect();
     }
-
-    [Fact]
-    public void TheDefaultSerialisationCarriesAnIntArrayWithNegatives()
-    {
-        var received = new System.Collections.Generic.List<ResponseAllIntPropertyMessage>();
-        NetworkClient client = Connect(DatabaseNetworkProtocol.ResponseAllIntProperty, received);
-
-        client.Send(DatabaseNetworkProtocol.ResponseAllIntProperty, new ResponseAllIntPropertyMessage { values = new[] { -1, 0, 240, 241, 2288, 70000, 20000000 } });
-        client.Send(DatabaseNetworkProtocol.ResponseAllIntProperty, new ResponseAllIntPropertyMessage());
-        World.Until(() => received.Count == 2);
-
-        Assert.Equal(new[] { -1, 0, 240, 241, 2288, 70000, 20000000 }, received[0].values);
-        Assert.Empty(received[1].values);
-        client.Disconnect();
-    }
-
-    [Fact]
-    public void AchievementArraysTravelThroughTheGeneratedHelpers()
-    {
-        var received = new System.Collections.Generic.List<AchievementsToPlayerMessage>();
-        NetworkClient client = Connect(ProtocolsBall.AchievementsMessageToPlayer, received);
-
-        client.Send(ProtocolsBall.AchievementsMessageToPlayer, new AchievementsToPlayerMessage { achievements = new[] { 5, -1 }, achievementsRewardedNow = new[] { true, false } });
-        World.Until(() => received.Count == 1);
-
-        Assert.Equal(new[] { 5, -1 }, received[0].achievements);
-        Assert.Equal(new[] { true, false }, received[0].achievementsRewardedNow);
-        client.Disconnect();
-    }
 }

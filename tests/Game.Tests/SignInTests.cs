@@ -39,15 +39,20 @@ public class SignInTests
     [Fact]
     public void WithNoMasterTheErrorPanelShowsAndTheClientTriesAgain()
     {
-        World.StartMaster();
-        Program.settings["master"] = "127.0.0.1:" + World.FreePort();
-        World.StartClient(World.NewUser());
+        int port = World.FreePort();
+        Program.settings["master"] = "127.0.0.1:" + port;
+        Program.settings["user"] = World.NewUser();
+        World.Start("Loading");
         ConnectServer connect = Object.FindObjectOfType<ConnectServer>();
 
         World.Until(() => connect.errorConnectingPanelLoading.activeSelf);
         World.Run(0.2f);
         Assert.Equal("Loading", SceneManager.loadedScene);
-        Assert.NotNull(Object.FindObjectOfType<ClientAPI>().masterServerClient);
+
+        MasterServer master = new GameObject("MasterServer").AddComponent<MasterServer>();
+        master.port = port;
+        Object.DontDestroyOnLoad(master);
+        World.Until(() => SceneManager.loadedScene == "MainMenu");
     }
 
     [Fact]

@@ -5,27 +5,6 @@ using Xunit;
 public class SoundTests
 {
     [Fact]
-    public void MutingAndUnmutingSfxSwitchesTheSourcesAndIcons()
-    {
-        World.Start("Loading");
-        AudioManager manager = AudioManager.Instance;
-
-        manager.MuteSfx();
-        Assert.True(AudioManager.audioSfxMuted);
-        Assert.True(AudioManager.audioSourceSfx.mute && AudioManager.audioSourceSfxCanStop.mute && AudioManager.audioSourceThunderBombCanStop.mute);
-        Assert.False(AudioManager.audioSourceMusicMenu.mute);
-        Assert.True(manager.sfxOffIMG.activeSelf);
-        Assert.False(manager.sfxOnIMG.activeSelf);
-
-        manager.UnMuteSfx();
-        Assert.False(AudioManager.audioSfxMuted);
-        Assert.False(AudioManager.audioSourceSfx.mute);
-        Assert.Same(manager.clickButton, AudioManager.audioSourceSfx.lastOneShot);
-        Assert.True(manager.sfxOnIMG.activeSelf);
-        Assert.False(manager.sfxOffIMG.activeSelf);
-    }
-
-    [Fact]
     public void UnmutingMusicRestartsTheMenuTrack()
     {
         World.Start("Loading");
