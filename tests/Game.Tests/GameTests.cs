@@ -18,9 +18,11 @@ public class GameTests
             World.Until(() => Match.Position(match.LastState(other), match.Me).x > start.x + 0.5f);
             Assert.True(match.Game.GetSmoothPlayerObject(match.Me).transform.position.x > start.x + 0.5f);
             // A push along one axis turns the local weapon to face it.
+            Transform weapon = null;
             foreach (Transform child in match.Game.GetSmoothPlayerObject(match.Me).transform)
                 if (child.name == "weapon1000(Clone)")
-                    Assert.Equal((ItemsDb.instance.GetWeaponRotation(1000).eulerAngles.y + 270f) % 360f, child.eulerAngles.y, 1);
+                    weapon = child;
+            Assert.Equal((ItemsDb.instance.GetWeaponRotation(1000).eulerAngles.y + 270f) % 360f, weapon.eulerAngles.y, 1);
 
             int theirs = match.numbers[0];
             Vector3 theirStart = BallGameServer.spawnPoints[theirs - 1];
