@@ -230,8 +230,12 @@ public class AudioManager : MonoBehaviour
         audioSourceSfx.PlayOneShot(clickButton);
         audioSourceMusicMenu.mute = false;
         audioSourceMusicGame.mute = false;
-        audioSourceMusicMenu.clip = MenuMusic;
-        audioSourceMusicMenu.Play();
+        // On a map the game source plays on; the menu track comes back only in the menus.
+        if (!audioSourceMusicGame.isPlaying)
+        {
+            audioSourceMusicMenu.clip = MenuMusic;
+            audioSourceMusicMenu.Play();
+        }
 
         musicOffIMG.SetActive(false);
         musicOnIMG.SetActive(true);

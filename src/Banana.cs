@@ -55,12 +55,12 @@ public class Banana : MonoBehaviour
     }
 
     /// <summary>
-    /// Slipping lasts 2 seconds. A second slip inside that time starts a second timer, and the
-    /// first timer ends the slip early.
+    /// Slipping lasts 2 seconds. A second slip inside that time starts the timer again.
     /// </summary>
     public void BananaPisada()
     {
         bananaPisada = true;
+        StopCoroutine("DisableBananaCoroutine");
         StartCoroutine("DisableBananaCoroutine");
     }
 

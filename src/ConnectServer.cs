@@ -165,14 +165,13 @@ public class ConnectServer : MonoBehaviour
 
         }, (LoginError error) =>
         {
-            FirstTimeConnect();
-
             string mes = string.Empty;
 
             switch (error)
             {
                 case LoginError.DatabaseConnectionError:
                     mes = "There was an error connecting to the database.";
+                    FirstTimeConnect();
                     break;
                 case LoginError.NonexistingUser:
                     mes = "This user does not exist.";

@@ -174,14 +174,14 @@ public class Ghost : MonoBehaviour
 
         if (playerNum == 1)
         {
-            // Passing false re-enables collisions between the same layer pairs that were ignored.
+            // Passing false re-enables collisions between the same layer pairs that were ignored;
+            // a pair with another player who is still a ghost stays ignored.
             Physics.IgnoreLayerCollision(11, 9, false);
             Physics.IgnoreLayerCollision(11, 25, false);
-            Physics.IgnoreLayerCollision(11, 12, false);
-            Physics.IgnoreLayerCollision(11, 13, false);
-            Physics.IgnoreLayerCollision(11, 14, false);
-            // The ghost instance is only deactivated here, not destroyed.
-            BallController.instance.smoothed_client_player1.SetActive(false);
+            Physics.IgnoreLayerCollision(11, 12, !player2CanUseGhost);
+            Physics.IgnoreLayerCollision(11, 13, !player3CanUseGhost);
+            Physics.IgnoreLayerCollision(11, 14, !player4CanUseGhost);
+            Destroy(BallController.instance.smoothed_client_player1);
             // This relies on the old object stored at the start of the ghost. If a second ghost
             // started for the same player before this ran, that field would already hold the first
             // ghost.
@@ -193,10 +193,10 @@ public class Ghost : MonoBehaviour
         {
             Physics.IgnoreLayerCollision(12, 9, false);
             Physics.IgnoreLayerCollision(12, 25, false);
-            Physics.IgnoreLayerCollision(12, 11, false);
-            Physics.IgnoreLayerCollision(12, 13, false);
-            Physics.IgnoreLayerCollision(12, 14, false);
-            BallController.instance.smoothed_client_player2.SetActive(false);
+            Physics.IgnoreLayerCollision(12, 11, !player1CanUseGhost);
+            Physics.IgnoreLayerCollision(12, 13, !player3CanUseGhost);
+            Physics.IgnoreLayerCollision(12, 14, !player4CanUseGhost);
+            Destroy(BallController.instance.smoothed_client_player2);
             BallController.instance.smoothed_client_player2 = oldPrefab2;
             BallController.instance.smoothed_client_player2.SetActive(true);
             player2CanUseGhost = true;
@@ -205,10 +205,10 @@ public class Ghost : MonoBehaviour
         {
             Physics.IgnoreLayerCollision(13, 9, false);
             Physics.IgnoreLayerCollision(13, 25, false);
-            Physics.IgnoreLayerCollision(13, 11, false);
-            Physics.IgnoreLayerCollision(13, 12, false);
-            Physics.IgnoreLayerCollision(13, 14, false);
-            BallController.instance.smoothed_client_player3.SetActive(false);
+            Physics.IgnoreLayerCollision(13, 11, !player1CanUseGhost);
+            Physics.IgnoreLayerCollision(13, 12, !player2CanUseGhost);
+            Physics.IgnoreLayerCollision(13, 14, !player4CanUseGhost);
+            Destroy(BallController.instance.smoothed_client_player3);
             BallController.instance.smoothed_client_player3 = oldPrefab3;
             BallController.instance.smoothed_client_player3.SetActive(true);
             player3CanUseGhost = true;
@@ -217,10 +217,10 @@ public class Ghost : MonoBehaviour
         {
             Physics.IgnoreLayerCollision(14, 9, false);
             Physics.IgnoreLayerCollision(14, 25, false);
-            Physics.IgnoreLayerCollision(14, 11, false);
-            Physics.IgnoreLayerCollision(14, 12, false);
-            Physics.IgnoreLayerCollision(14, 13, false);
-            BallController.instance.smoothed_client_player4.SetActive(false);
+            Physics.IgnoreLayerCollision(14, 11, !player1CanUseGhost);
+            Physics.IgnoreLayerCollision(14, 12, !player2CanUseGhost);
+            Physics.IgnoreLayerCollision(14, 13, !player3CanUseGhost);
+            Destroy(BallController.instance.smoothed_client_player4);
             BallController.instance.smoothed_client_player4 = oldPrefab4;
             BallController.instance.smoothed_client_player4.SetActive(true);
             player4CanUseGhost = true;

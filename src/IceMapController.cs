@@ -29,8 +29,8 @@ public class IceMapController : MonoBehaviour
     public ParticleSystem FireFrostCircle6;
     public Animator Penguin2;
     /// <summary>
-    /// One busy flag per tile, indexed like anim. A flag goes up only after the 1 second delay, so
-    /// a second call for the same tile within that second starts a second cycle.
+    /// One busy flag per tile, indexed like anim. A flag goes up as soon as its tile is called, so
+    /// a second call for the same tile does nothing until the cycle ends.
     /// </summary>
     bool animando0;
     bool animando1;
@@ -114,8 +114,8 @@ public class IceMapController : MonoBehaviour
     /// </summary>
     IEnumerator Coroutine0()
     {   
-        yield return new WaitForSeconds(1f);
         animando0 = true;
+        yield return new WaitForSeconds(1f);
         FireFrost1.Play();
         FireFrost2.Play();
         FireFrostCircle1.Play();
@@ -124,8 +124,8 @@ public class IceMapController : MonoBehaviour
     }
     IEnumerator Coroutine1()
     {      
-        yield return new WaitForSeconds(1f);
         animando1 = true;
+        yield return new WaitForSeconds(1f);
         FireFrost2.Play();
         FireFrost3.Play();
         FireFrostCircle2.Play();
@@ -134,8 +134,8 @@ public class IceMapController : MonoBehaviour
     }
     IEnumerator Coroutine2()
     {     
-        yield return new WaitForSeconds(1f);
         animando2 = true;
+        yield return new WaitForSeconds(1f);
         FireFrost3.Play();
         FireFrost4.Play();
         FireFrostCircle3.Play();
@@ -144,8 +144,8 @@ public class IceMapController : MonoBehaviour
     }
     IEnumerator Coroutine3()
     {     
-        yield return new WaitForSeconds(1f);
         animando3 = true;
+        yield return new WaitForSeconds(1f);
         FireFrost4.Play();
         FireFrost5.Play();
         FireFrostCircle4.Play();
@@ -154,8 +154,8 @@ public class IceMapController : MonoBehaviour
     }
     IEnumerator Coroutine4()
     {     
-        yield return new WaitForSeconds(1f);
         animando4 = true;
+        yield return new WaitForSeconds(1f);
         FireFrost5.Play();
         FireFrost6.Play();
         FireFrostCircle5.Play();
@@ -164,8 +164,8 @@ public class IceMapController : MonoBehaviour
     }
     IEnumerator Coroutine5()
     {     
-        yield return new WaitForSeconds(1f);
         animando5 = true;
+        yield return new WaitForSeconds(1f);
         FireFrost6.Play();
         FireFrost1.Play();
         FireFrostCircle6.Play();
@@ -252,6 +252,10 @@ public class IceMapController : MonoBehaviour
         penguin.SetBool("StandUp", false);
         penguin.SetBool("MovingToWater", false);
         Penguin2.SetInteger("AttackAnim", 0);
+        animFase2[0].SetBool("Animando", false);
+        animFase2[1].SetBool("Animando", false);
+        animFase2[2].SetBool("Animando", false);
+        animFase2[3].SetBool("Animando", false);
         // Fixed world position where the penguin starts its idle.
         penguin.transform.position = new Vector3(8.27f, 1.245f, 1.16f);
         StopAllCoroutines();

@@ -32,6 +32,8 @@ public class ItemsDb : MonoBehaviour
     public GameObject areYouSurePanelFadeOut;
     public GameObject PanelComprado;
     public GameObject offersContent;
+    //The offer buttons of the last listing, replaced by the next one
+    List<GameObject> offerButtons = new List<GameObject>();
     public GameObject buySumosOrWatchVideoPanel;
     public GameObject buyOrVideoFadeOutPanel;
     public GameObject pack1Button;
@@ -2807,6 +2809,8 @@ skinSprite600, skinSprite601, skinSprite602, skinSprite603, skinSprite604;
     public void Offers()
     {
         int i = 0;
+        offerButtons.ForEach(offerButton => Destroy(offerButton));
+        offerButtons.Clear();
 
         foreach (int numSkin in offersItemsArray)
         {
@@ -2818,6 +2822,7 @@ skinSprite600, skinSprite601, skinSprite602, skinSprite603, skinSprite604;
                     buttonDb.transform.GetChild(2).GetChild(0).GetComponent<Text>().text = GetOfferPrice(numSkin).ToString();
                     GameObject grisObject = Instantiate(buttonDb, offersContent.transform.GetChild(i).transform.position, Quaternion.identity, offersContent.transform);
                     grisObject.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
+                    offerButtons.Add(grisObject);
                 }
                 i++;
             }
@@ -2880,6 +2885,10 @@ skinSprite600, skinSprite601, skinSprite602, skinSprite603, skinSprite604;
         else if (levelP < 29)
         {
             BuyCoins(1000);
+        }
+        else
+        {
+            BuyCoins(1100);
         }
     }
     public void GetBallPassItemForLevel(int level)

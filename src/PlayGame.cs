@@ -15,8 +15,8 @@ public class PlayGame : MonoBehaviour {
     private BaseNetworkClient client;
     /// <summary>
     /// This is static, so the queued state is shared across every PlayGame instance and survives
-    /// the instance being replaced; CancelQueue and CancelQueueReceived are the only places that
-    /// clear it.
+    /// the instance being replaced; CancelQueue and CancelQueueReceived (also run when the master
+    /// cannot make a room) are the only places that clear it.
     /// </summary>
     public static bool buttonClicked = false;
     public Text playersCountText;
@@ -48,8 +48,9 @@ public class PlayGame : MonoBehaviour {
             }catch(System.Exception e){
                 CancelQueue();
                 // Calling this again after CancelQueue cleared buttonClicked makes it take the
-                // join branch once more.
+                // join branch once more; that call sends the request, so this one stops here.
                 PlayNow();
+                return;
             }
             
             // Asks for a room of 4 players with no extra properties. Both success callbacks join
@@ -63,6 +64,7 @@ public class PlayGame : MonoBehaviour {
             },
             (CreateGameRoomError error) => {
                 Debug.Log("error");
+                CancelQueueReceived();
             });
         } else {
             CancelQueue();

@@ -38,7 +38,7 @@ public class Reel : MonoBehaviour
 		{
 			foreach (Transform child in transform) 
 			{
-				child.transform.Translate (Vector3.down * (Time.smoothDeltaTime * speed));
+				child.transform.Translate (Vector3.down * (Time.deltaTime * speed));
 				// A child that passes y -10 jumps up 1050, seven slots of 150, so it reappears
 				// above the stack and the reel loops.
 				if (child.transform.position.y <= -10) 

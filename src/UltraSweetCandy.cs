@@ -22,6 +22,7 @@ public class UltraSweetCandy : MonoBehaviour
     }
     public void UseUltraSweetCandy(int numPlayer)
     {
+        StopCoroutine("DisableUltraSweetCandy");
         StartCoroutine("DisableUltraSweetCandy");
         playerWithUltraSweetCandy = numPlayer;
     }

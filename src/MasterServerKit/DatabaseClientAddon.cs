@@ -1,22 +1,22 @@
 using UnityEngine;
 using UnityEngine.Networking;
 using System;
+using System.Collections.Generic;
 
 //////////////////////////////////////////
 namespace MasterServerKit {
     /// <summary>
     /// Sends database requests to the server and hands each reply to the callback given with the
-    /// request. There is one callback slot per reply type, so only the latest request of each kind
-    /// gets the answer.
+    /// request. The int replies come back in the order of their requests; the string and array
+    /// replies have one callback slot each, so only the latest request of each kind gets the answer.
     /// </summary>
     public class DatabaseClientAddon : ClientAddon
     {
         /// <summary>
-        /// Every int-returning request below writes this one slot. A second request sent before the
-        /// first reply arrives replaces the first callback. The second reply then finds the slot
-        /// empty and is dropped.
+        /// Every int-returning request below queues its callback here; the master answers them in
+        /// order, so each reply goes to the callback of its own request.
         /// </summary>
-        public Action<int> onReceivedIntProperty;
+        public Queue<Action<int>> onReceivedIntProperty = new Queue<Action<int>>();
         public Action<string> onReceivedStringProperty;
         public Action<int[]> onReceivedAllIntProperty;
         public Action<int[]> onReceivedOffersProperty;
@@ -41,6 +41,8 @@ namespace MasterServerKit {
             networkClient.client.UnregisterHandler(DatabaseNetworkProtocol.ResponseIntProperty);
             networkClient.client.UnregisterHandler(DatabaseNetworkProtocol.ResponseAllIntProperty);
             networkClient.client.UnregisterHandler(DatabaseNetworkProtocol.ResponseOffersProperty);
+            // Requests lost with the connection get no reply.
+            onReceivedIntProperty.Clear();
 
             base.UnregisterNetworkHandlers();
         }
@@ -49,12 +51,10 @@ namespace MasterServerKit {
         {
             ResponseIntPropertyMessage message = netMsg.ReadMessage<ResponseIntPropertyMessage>();
             // A reply that reads as null, or that arrives when no callback is waiting, is ignored.
-            if (message != null && onReceivedIntProperty != null)
+            if (message != null && onReceivedIntProperty.Count > 0)
             {
-                onReceivedIntProperty(message.value);
-                // The slot is cleared after the call, so each callback runs at most once and a
-                // repeated reply is dropped.
-                onReceivedIntProperty = null;
+                // Taken off the queue, so each callback runs at most once.
+                onReceivedIntProperty.Dequeue()(message.value);
             }
         }
 
@@ -74,7 +74,7 @@ namespace MasterServerKit {
         /// </summary>
         public void GetIntProperty(string name, int defaultValue, Action<int> onSuccess)
         {
-            this.onReceivedIntProperty = onSuccess;
+            this.onReceivedIntProperty.Enqueue(onSuccess);
             RequestIntPropertyMessage message = new RequestIntPropertyMessage();
             message.name = name;
             message.defaultValue = defaultValue;
@@ -98,12 +98,11 @@ namespace MasterServerKit {
         }
 
         /// <summary>
-        /// This replies on the same int slot as GetIntProperty, so it cannot overlap with any other
-        /// int request.
+        /// This replies through the same int queue as GetIntProperty.
         /// </summary>
         public void SetIntProperty(string name, int newValue, int defaultValue, Action<int> onSuccess)
         {
-            this.onReceivedIntProperty = onSuccess;
+            this.onReceivedIntProperty.Enqueue(onSuccess);
             SetIntPropertyMessage message = new SetIntPropertyMessage();
             message.name = name;
             message.newValue = newValue;
@@ -113,7 +112,7 @@ namespace MasterServerKit {
 
         public void BuyItem(int newValue, int defaultValue, Action<int> onSuccess)
         {
-            this.onReceivedIntProperty = onSuccess;
+            this.onReceivedIntProperty.Enqueue(onSuccess);
             BuyItemMessage message = new BuyItemMessage();
             message.newValue = newValue;
             message.defaultValue = defaultValue;
@@ -122,7 +121,7 @@ namespace MasterServerKit {
 
         public void BuyItemPack1(int defaultValue, Action<int> onSuccess)
         {
-            this.onReceivedIntProperty = onSuccess;
+            this.onReceivedIntProperty.Enqueue(onSuccess);
             BuyItemPackMessage message = new BuyItemPackMessage();
             message.defaultValue = defaultValue;
             networkClient.client.Send(DatabaseNetworkProtocol.BuyItemPack1, message);
@@ -130,7 +129,7 @@ namespace MasterServerKit {
 
         public void BuyItemPack2(int defaultValue, Action<int> onSuccess)
         {
-            this.onReceivedIntProperty = onSuccess;
+            this.onReceivedIntProperty.Enqueue(onSuccess);
             BuyItemPackMessage message = new BuyItemPackMessage();
             message.defaultValue = defaultValue;
             networkClient.client.Send(DatabaseNetworkProtocol.BuyItemPack2, message);
@@ -138,7 +137,7 @@ namespace MasterServerKit {
 
         public void BuyItemPack3(int defaultValue, Action<int> onSuccess)
         {
-            this.onReceivedIntProperty = onSuccess;
+            this.onReceivedIntProperty.Enqueue(onSuccess);
             BuyItemPackMessage message = new BuyItemPackMessage();
             message.defaultValue = defaultValue;
             networkClient.client.Send(DatabaseNetworkProtocol.BuyItemPack3, message);
@@ -146,7 +145,7 @@ namespace MasterServerKit {
 
         public void BuyBattlePass(int newValue, int defaultValue, Action<int> onSuccess)
         {
-            this.onReceivedIntProperty = onSuccess;
+            this.onReceivedIntProperty.Enqueue(onSuccess);
             BuyBattlePassMessage message = new BuyBattlePassMessage();
             message.newValue = newValue;
             message.defaultValue = defaultValue;
@@ -155,7 +154,7 @@ namespace MasterServerKit {
 
         public void SetDefaultSkins(int skin, int weapon, int complement, int trail, int defaultValue, Action<int> onSuccess)
         {
-            this.onReceivedIntProperty = onSuccess;
+            this.onReceivedIntProperty.Enqueue(onSuccess);
             SetDefaultSkinsMessage message = new SetDefaultSkinsMessage();
             message.skin = skin;
             message.weapon = weapon;
@@ -167,7 +166,7 @@ namespace MasterServerKit {
 
         public void BuyCoins(int newValue, int defaultValue, Action<int> onSuccess)
         {
-            this.onReceivedIntProperty = onSuccess;
+            this.onReceivedIntProperty.Enqueue(onSuccess);
             BuyCoinsMessage message = new BuyCoinsMessage();
             message.newValue = newValue;
             message.defaultValue = defaultValue;
@@ -176,7 +175,7 @@ namespace MasterServerKit {
 
         public void CanShowAds(int defaultValue, Action<int> onSuccess)
         {
-            this.onReceivedIntProperty = onSuccess;
+            this.onReceivedIntProperty.Enqueue(onSuccess);
             CanShowAdsMessage message = new CanShowAdsMessage();
             message.defaultValue = defaultValue;
             // This is sent with a literal message id, not a protocol constant, so the server must
@@ -186,7 +185,7 @@ namespace MasterServerKit {
 
         public void AddXp(int newValue, int defaultValue, Action<int> onSuccess)
         {
-            this.onReceivedIntProperty = onSuccess;
+            this.onReceivedIntProperty.Enqueue(onSuccess);
             AddXpMessage message = new AddXpMessage();
             message.newValue = newValue;
             message.defaultValue = defaultValue;
@@ -194,7 +193,7 @@ namespace MasterServerKit {
         }
 
         /// <summary>
-        /// Array replies follow the same one-shot slot rule as the int reply.
+        /// Array replies have one slot each, cleared once it has been called.
         /// </summary>
         protected virtual void OnResponseAllIntProperty(NetworkMessage netMsg)
         {
@@ -219,7 +218,7 @@ namespace MasterServerKit {
         }
 
         /// <summary>
-        /// The string slot is separate from the int slot, so a string request leaves a pending int
+        /// The string slot is separate from the int queue, so a string request leaves a pending int
         /// callback in place.
         /// </summary>
         public void GetStringProperty(string name, string defaultValue, Action<string> onSuccess)

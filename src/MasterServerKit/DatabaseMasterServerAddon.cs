@@ -46,7 +46,8 @@ namespace MasterServerKit
         {
             AchievementsAndExperienceMessage msg = netMsg.ReadMessage<AchievementsAndExperienceMessage>();
 
-            if (msg != null)
+            // Only a game server registered with this master reports a game's results.
+            if (msg != null && GetComponent<MasterServer>().gameServers.Exists(x => x.connection == netMsg.conn))
             {
                 if (msg.player1Name != string.Empty)
                 {

@@ -35,8 +35,11 @@ namespace MasterServerKit
             // Cleaning the ClientAPI reference.
             ClientAPI mgr = GameObject.FindObjectOfType<ClientAPI>() as ClientAPI;
             // Nulling the reference keeps later calls from going through a client that is no
-            // longer connected.
-            mgr.gameClient = null;
+            // longer connected. There is none to clean while the scene unloads or the game quits.
+            if (mgr != null)
+            {
+                mgr.gameClient = null;
+            }
         }
     }
 }

@@ -110,8 +110,8 @@ namespace MasterServerKit
             masterServerClient.client.Send(AuthenticationNetworkProtocol.RequestPlayerLogin, message);
         }
 
-        /// <summary>One callback slot a reply type, as DatabaseClientAddon has: the latest call
-        /// gets the next reply, and a reply with no call waiting is dropped.</summary>
+        /// <summary>One callback slot a reply type, as DatabaseClientAddon's array replies have: the
+        /// latest call gets the next reply, and a reply with no call waiting is dropped.</summary>
         void OnLoginResponse(NetworkMessage netMsg)
         {
             ResponsePlayerLoginMessage message = netMsg.ReadMessage<ResponsePlayerLoginMessage>();

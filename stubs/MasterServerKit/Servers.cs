@@ -55,7 +55,7 @@ namespace MasterServerKit
             public int maxPlayers;
         }
 
-        readonly List<RegisteredGameServer> gameServers = new List<RegisteredGameServer>();
+        public readonly List<RegisteredGameServer> gameServers = new List<RegisteredGameServer>();
         readonly List<Waiting> queue = new List<Waiting>();
 
         protected override void SetupDefaultAddons()

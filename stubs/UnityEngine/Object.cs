@@ -268,6 +268,7 @@ namespace UnityEngine
         internal int resumeFrame;
         internal double resumeTime;
         internal Func<bool> waitFor;
+        internal string methodName;
     }
 
     public class MonoBehaviour : Behaviour
@@ -305,7 +306,16 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return StartCoroutine((IEnumerator)m.Invoke(this, null));
+            Coroutine c = StartCoroutine((IEnumerator)m.Invoke(this, null));
+            if (c != null)
+                c.methodName = methodName;
+            return c;
+        }
+
+        /// <summary>Stops the coroutines of this script that were started by that name.</summary>
+        public void StopCoroutine(string methodName)
+        {
+            coroutines.FindAll(c => c.methodName == methodName).ForEach(c => c.done = true);
         }
 
         public void StopAllCoroutines()

@@ -81,6 +81,12 @@ public class GameTests
             World.Until(() => !Ghost.instance.CanUseGhost(theirs));
             match.Use(other, BallController.ULTRASWEETCANDY);
             World.Until(() => UltraSweetCandy.playerWithUltraSweetCandy == theirs);
+            // A second candy inside the first one's 8 s lasts its own 8 s.
+            World.Run(5);
+            match.Use(match.others[1], BallController.ULTRASWEETCANDY);
+            World.Until(() => UltraSweetCandy.playerWithUltraSweetCandy == match.numbers[1]);
+            World.Run(4);
+            Assert.Equal(match.numbers[1], UltraSweetCandy.playerWithUltraSweetCandy);
             match.Use(other, BallController.CAKE);
             World.Until(() => Cake.playerWithCake == theirs);
             match.Use(other, BallController.CHANGESIZEBIG);
@@ -157,6 +163,9 @@ public class GameTests
         using (Match match = new Match(BallController.STADIUM, 3))
         {
             Peer other = match.others[0];
+            // A player's own connection to the master reports no game.
+            new Peer(int.Parse(Program.settings["master"].Split(':')[1])).client.Send(ProtocolsBall.AchievementsAndExperienceMessage,
+                new AchievementsAndExperienceMessage { player1Name = match.user, player2Name = "", player3Name = "", player4Name = "", expPlayer1 = 500 });
             Assert.False(match.Game.rankingPanel.activeSelf);
             match.Push(other, 1, 1);
             World.Until(() => match.Game.rankingPanel.activeSelf);

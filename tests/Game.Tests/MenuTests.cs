@@ -122,11 +122,23 @@ public class MenuTests
             string user = World.Menu(60);
             Assert.Equal("40", Items.buttonDb16.transform.GetChild(2).GetChild(0).GetComponent<Text>().text);
             Assert.Equal(40, Items.CoinsNeeded(16));
+            int Shown()
+            {
+                int copies = 0;
+                foreach (Transform child in Items.offersContent.transform)
+                    copies += child.name == Items.buttonDb16.name + "(Clone)" ? 1 : 0;
+                return copies;
+            }
+            Assert.Equal(1, Shown());
 
             Items.BuyAreYouSure(16);
             Items.YesBuyItem();
             World.Until(() => SkinsInventory.itemList.Contains(16));
             Assert.Equal(20, Stored(user)[0]);
+            // Each listing replaces the offers shown, and a bought one goes.
+            Items.ListAllItems();
+            World.Settle();
+            Assert.Equal(0, Shown());
         }
         finally
         {
@@ -192,6 +204,15 @@ public class MenuTests
 
         Items.BuyBallPassLevel();
         Assert.True(BallPass.instance.noMoneyForBuyLevelPanel.activeSelf);
+
+        // Bought at level 29, the pass pays the coins of the levels reached too.
+        string late = World.Menu(800);
+        DatabaseTests.Call<int>((ok, error) => DatabaseService.AddXp(late, 28 * BallPass.XpPerLevel, ok, error));
+        World.SignIn(late);
+        Items.BuyBallPass();
+        World.Until(() => ItemsDb.GetBallPass() == 1);
+        World.Settle();
+        Assert.Equal(1100, Stored(late)[0]);
     }
 
     static void Choose(GameObject list, int entry)

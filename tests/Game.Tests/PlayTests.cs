@@ -22,12 +22,12 @@ public class PlayTests
         World.Menu();
         PlayGame play = PlayGame.instance;
 
+        // No game server yet: the master makes no room and the queue panel closes.
         play.PlayNow();
         World.Settle();
-        Assert.True(play.queuePanel.activeSelf);
-        Assert.Equal("", play.playersCountText.text);
+        Assert.False(play.queuePanel.activeSelf);
+        Assert.False(PlayGame.buttonClicked);
 
-        play.PlayNow();
         Peer gameServer = new Peer(MasterPort);
         gameServer.client.Send(MatchmakingNetworkProtocol.RegisterGameServer, new RegisterGameServerMessage { ip = "127.0.0.1", port = 1, name = "test", maxPlayers = 4, properties = new Property[0] });
         string name = World.NewUser();

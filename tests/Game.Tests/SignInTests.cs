@@ -1,5 +1,6 @@
 using MasterServerKit;
 using UnityEngine;
+using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -34,6 +35,18 @@ public class SignInTests
         Object.FindObjectOfType<ClientAPI>().Login(user, "not " + user, () => { }, error => refused = error);
         World.Until(() => refused != null);
         Assert.Equal(LoginError.InvalidCredentials, refused);
+
+        // A refused sign-in is not sent again and again.
+        World.StartMaster();
+        int logins = 0;
+        NetworkServer.RegisterHandler(AuthenticationNetworkProtocol.RequestPlayerLogin, netMsg =>
+        {
+            logins++;
+            netMsg.conn.Send(AuthenticationNetworkProtocol.ResponsePlayerLogin, new ResponsePlayerLoginMessage { success = false, error = LoginError.InvalidCredentials });
+        });
+        World.StartClient(user);
+        World.Settle();
+        Assert.Equal(1, logins);
     }
 
     [Fact]
@@ -62,9 +75,13 @@ public class SignInTests
         DatabaseClientAddon database = Object.FindObjectOfType<DatabaseClientAddon>();
         DatabaseTests.Call<string>((ok, error) => DatabaseService.SetStringProperty(user, "title", "champ", ok, error));
 
-        int? answer = null;
+        // Two requests before the first reply: each reply reaches its own request.
+        int? answer = null, losses = null;
         database.SetIntProperty("wins", 4, -1, value => answer = value);
-        World.Until(() => answer == 4);
+        database.GetIntProperty("losses", -1, value => losses = value);
+        World.Until(() => losses != null);
+        Assert.Equal(4, answer);
+        Assert.Equal(-1, losses);
         answer = null;
         database.GetIntProperty("wins", -1, value => answer = value);
         World.Until(() => answer == 4);

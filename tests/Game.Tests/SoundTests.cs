@@ -19,6 +19,12 @@ public class SoundTests
         Assert.False(AudioManager.audioSourceMusicGame.mute);
         Assert.Same(manager.MenuMusic, AudioManager.audioSourceMusicMenu.clip);
         Assert.True(AudioManager.audioSourceMusicMenu.isPlaying);
+
+        // On a map the game source plays on and the menu track stays off.
+        AudioManager.audioSourceMusicGame.Play();
+        manager.MuteMusic();
+        manager.UnMuteMusic();
+        Assert.False(AudioManager.audioSourceMusicMenu.isPlaying);
     }
 
     [Fact]
