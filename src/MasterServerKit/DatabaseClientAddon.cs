@@ -178,9 +178,7 @@ namespace MasterServerKit {
             this.onReceivedIntProperty.Enqueue(onSuccess);
             CanShowAdsMessage message = new CanShowAdsMessage();
             message.defaultValue = defaultValue;
-            // This is sent with a literal message id, not a protocol constant, so the server must
-            // handle this same id for the request.
-            networkClient.client.Send((short)1017, message);
+            networkClient.client.Send(ProtocolsBall.CanShowAds, message);
         }
 
         public void AddXp(int newValue, int defaultValue, Action<int> onSuccess)

@@ -16,8 +16,8 @@ namespace MasterServerKit
             NetworkServer.RegisterHandler(DatabaseNetworkProtocol.SetDefaultSkins, OnSetDefaultSkins);
             NetworkServer.RegisterHandler(DatabaseNetworkProtocol.RequestAllIntProperty, OnRequestAllIntProperty);
             NetworkServer.RegisterHandler(DatabaseNetworkProtocol.RequestOffersProperty, OnRequestOffersProperty);
-            NetworkServer.RegisterHandler(1013, OnAchievementsReceived);
-            NetworkServer.RegisterHandler(1017, OnCanShowAdsReceived);
+            NetworkServer.RegisterHandler(ProtocolsBall.AchievementsAndExperienceMessage, OnAchievementsReceived);
+            NetworkServer.RegisterHandler(ProtocolsBall.CanShowAds, OnCanShowAdsReceived);
             NetworkServer.RegisterHandler(DatabaseNetworkProtocol.RequestIntProperty, OnRequestIntProperty);
             NetworkServer.RegisterHandler(DatabaseNetworkProtocol.SetIntProperty, OnSetIntProperty);
             NetworkServer.RegisterHandler(DatabaseNetworkProtocol.RequestStringProperty, OnRequestStringProperty);
@@ -35,8 +35,8 @@ namespace MasterServerKit
             NetworkServer.UnregisterHandler(DatabaseNetworkProtocol.SetDefaultSkins);
             NetworkServer.UnregisterHandler(DatabaseNetworkProtocol.RequestAllIntProperty);
             NetworkServer.UnregisterHandler(DatabaseNetworkProtocol.RequestOffersProperty);
-            NetworkServer.UnregisterHandler(1013);
-            NetworkServer.UnregisterHandler(1017);
+            NetworkServer.UnregisterHandler(ProtocolsBall.AchievementsAndExperienceMessage);
+            NetworkServer.UnregisterHandler(ProtocolsBall.CanShowAds);
             NetworkServer.UnregisterHandler(DatabaseNetworkProtocol.RequestIntProperty);
             NetworkServer.UnregisterHandler(DatabaseNetworkProtocol.SetIntProperty);
             NetworkServer.UnregisterHandler(DatabaseNetworkProtocol.RequestStringProperty);

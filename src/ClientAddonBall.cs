@@ -14,32 +14,32 @@ public class ClientAddonBall : ClientAddon
     protected override void RegisterNetworkHandlers()
     {
         //Aqui registramos los mensajes y se llama al metodo deseado cada vez que llega 1 mensaje en concreto
-        networkClient.client.RegisterHandler((short)ProtocolsBall.PlayerNum, OnReceivedGetPlayerNum);//1002
-        networkClient.client.RegisterHandler((short)ProtocolsBall.StartGame, OnReceivedStartGame);//1003
-        networkClient.client.RegisterHandler((short)ProtocolsBall.ObjectUsed, OnObjectUsed);//1005
-        networkClient.client.RegisterHandler((short)ProtocolsBall.RondaAcabada, OnReceivedRondaAcabada);//1006
-        networkClient.client.RegisterHandler((short)ProtocolsBall.GreatGift, OnReceivedGreatGift);//1008
-        networkClient.client.RegisterHandler((short)ProtocolsBall.GameOver, OnReceivedGameOver);//1004
-        networkClient.client.RegisterHandler((short)ProtocolsBall.State, OnReceivedState);//1001
-        networkClient.client.RegisterHandler((short)ProtocolsBall.MapMechanics, OnReceivedMapMechanics);//1009
-        networkClient.client.RegisterHandler((short)ProtocolsBall.PlayerWithObject, OnReceivedPlayerWithObject);//1010
-        networkClient.client.RegisterHandler((short)ProtocolsBall.PlayerReady, OnReceivedPlayerReady);//1011
-        networkClient.client.RegisterHandler((short)ProtocolsBall.Choque, OnChoqueReceived);//1015
+        networkClient.client.RegisterHandler(ProtocolsBall.PlayerNum, OnReceivedGetPlayerNum);//1002
+        networkClient.client.RegisterHandler(ProtocolsBall.StartGame, OnReceivedStartGame);//1003
+        networkClient.client.RegisterHandler(ProtocolsBall.ObjectUsed, OnObjectUsed);//1005
+        networkClient.client.RegisterHandler(ProtocolsBall.RondaAcabada, OnReceivedRondaAcabada);//1006
+        networkClient.client.RegisterHandler(ProtocolsBall.GreatGift, OnReceivedGreatGift);//1008
+        networkClient.client.RegisterHandler(ProtocolsBall.GameOver, OnReceivedGameOver);//1004
+        networkClient.client.RegisterHandler(ProtocolsBall.State, OnReceivedState);//1001
+        networkClient.client.RegisterHandler(ProtocolsBall.MapMechanics, OnReceivedMapMechanics);//1009
+        networkClient.client.RegisterHandler(ProtocolsBall.PlayerWithObject, OnReceivedPlayerWithObject);//1010
+        networkClient.client.RegisterHandler(ProtocolsBall.PlayerReady, OnReceivedPlayerReady);//1011
+        networkClient.client.RegisterHandler(ProtocolsBall.Choque, OnChoqueReceived);//1015
     }
 
     protected override void UnregisterNetworkHandlers()
     {
-        networkClient.client.UnregisterHandler((short)ProtocolsBall.PlayerNum);
-        networkClient.client.UnregisterHandler((short)ProtocolsBall.StartGame);
-        networkClient.client.UnregisterHandler((short)ProtocolsBall.ObjectUsed);
-        networkClient.client.UnregisterHandler((short)ProtocolsBall.RondaAcabada);
-        networkClient.client.UnregisterHandler((short)ProtocolsBall.GreatGift);
-        networkClient.client.UnregisterHandler((short)ProtocolsBall.GameOver);
-        networkClient.client.UnregisterHandler((short)ProtocolsBall.State);
-        networkClient.client.UnregisterHandler((short)ProtocolsBall.MapMechanics);
-        networkClient.client.UnregisterHandler((short)ProtocolsBall.PlayerWithObject);
-        networkClient.client.UnregisterHandler((short)ProtocolsBall.PlayerReady);
-        networkClient.client.UnregisterHandler((short)ProtocolsBall.Choque);
+        networkClient.client.UnregisterHandler(ProtocolsBall.PlayerNum);
+        networkClient.client.UnregisterHandler(ProtocolsBall.StartGame);
+        networkClient.client.UnregisterHandler(ProtocolsBall.ObjectUsed);
+        networkClient.client.UnregisterHandler(ProtocolsBall.RondaAcabada);
+        networkClient.client.UnregisterHandler(ProtocolsBall.GreatGift);
+        networkClient.client.UnregisterHandler(ProtocolsBall.GameOver);
+        networkClient.client.UnregisterHandler(ProtocolsBall.State);
+        networkClient.client.UnregisterHandler(ProtocolsBall.MapMechanics);
+        networkClient.client.UnregisterHandler(ProtocolsBall.PlayerWithObject);
+        networkClient.client.UnregisterHandler(ProtocolsBall.PlayerReady);
+        networkClient.client.UnregisterHandler(ProtocolsBall.Choque);
     }
     protected virtual void OnReceivedGetPlayerNum(NetworkMessage netMsg)
     {
@@ -165,14 +165,14 @@ public class ClientAddonBall : ClientAddon
         msg.PlayerName = playerName;
         msg.ballPass = ballPass;
 
-        networkClient.client.Send((short)ProtocolsBall.PlayerNum, msg);
+        networkClient.client.Send(ProtocolsBall.PlayerNum, msg);
     }
     public virtual void PlayerReady()
     {
         Debug.Log("PlayerReady");
         PlayerReadyMessage msg = new PlayerReadyMessage();
 
-        networkClient.client.Send((short)ProtocolsBall.PlayerReady, msg);
+        networkClient.client.Send(ProtocolsBall.PlayerReady, msg);
     }
     protected virtual void OnReceivedPlayerReady(NetworkMessage netMsg)
     {
@@ -184,7 +184,7 @@ public class ClientAddonBall : ClientAddon
         ObjectUsedMessage msg = new ObjectUsedMessage();
         msg.playerNum = playerNum;
         msg.objectId = objectId;
-        networkClient.client.Send((short)ProtocolsBall.ObjectUsed, msg);
+        networkClient.client.Send(ProtocolsBall.ObjectUsed, msg);
     }
     public void SendInputs(float delivery_timeP,uint start_tick_numberP,float verticalP,float horizontalP)
     {
@@ -193,7 +193,7 @@ public class ClientAddonBall : ClientAddon
         msg.start_tick_number = start_tick_numberP;
         msg.horizontal = horizontalP;
         msg.vertical = verticalP;
-        networkClient.client.Send((short)ProtocolsBall.Input, msg);
+        networkClient.client.Send(ProtocolsBall.Input, msg);
     }
 
     public void Destruir()
