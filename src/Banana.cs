@@ -17,12 +17,12 @@ public class Banana : MonoBehaviour
     }
 
     /// <summary>
-    /// Sends item code 5 through BallController; the network echo is what leads to UseBanana being
+    /// Sends the banana through BallController; the network echo is what leads to UseBanana being
     /// called.
     /// </summary>
     public void UseBananaButton()
     {
-        BallController.instance.SendObjectUsed(5);
+        BallController.instance.SendObjectUsed(BallController.BANANA);
     }
 
     /// <summary>

@@ -129,7 +129,7 @@ public class Bomb : MonoBehaviour
 
     public void UseBombButton()
     {
-        BallController.instance.SendObjectUsed(1);
+        BallController.instance.SendObjectUsed(BallController.BOMB);
     }
 
     /// <summary>

@@ -19,7 +19,7 @@ public class Cake : MonoBehaviour
 
     public void UseCakeButton()
     {
-        BallController.instance.SendObjectUsed(6);
+        BallController.instance.SendObjectUsed(BallController.CAKE);
     }
 
     /// <summary>

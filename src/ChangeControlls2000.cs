@@ -48,8 +48,8 @@ public class ChangeControlls2000 : MonoBehaviour
 
     public void ChangeControlls2000Button()
     {
-        // Only continues when BallController reports that item 3 was sent.
-        if (BallController.instance.SendObjectUsed(3))
+        // Only continues when BallController reports that the item was sent.
+        if (BallController.instance.SendObjectUsed(BallController.CHANGERCONTROLLS2000))
         {
             textChangeControlls2000Anim.SetBool("Animando", true);
             StartCoroutine(UsingChangeControlls2000());

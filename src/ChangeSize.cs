@@ -27,18 +27,17 @@ public class ChangeSize : MonoBehaviour
     public void UseChangeSizeButton()
     {
 
-        // Random.Range with int arguments excludes the upper bound, so this yields only 1 or 2, a
-        // even split between the two effect codes.
+        // Random.Range with int arguments excludes the upper bound, so this yields only 1 or 2, an
+        // even split between the two effects.
         randonNumber = Random.Range(1, 3);
         if (randonNumber == 1)
         {
-            // Code 9 and code 10 are passed to SendObjectUsed so every client applies the same
-            // effect. Which of them maps to shrink or grow is decided where the code is received.
-            BallController.instance.SendObjectUsed(9);
+            // The code is passed to SendObjectUsed so every client applies the same effect.
+            BallController.instance.SendObjectUsed(BallController.CHANGESIZESMALL);
         }
         else
         {
-            BallController.instance.SendObjectUsed(10);
+            BallController.instance.SendObjectUsed(BallController.CHANGESIZEBIG);
         }
 
     }

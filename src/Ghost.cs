@@ -95,9 +95,8 @@ public class Ghost : MonoBehaviour
 
     public void UseGhostButton()
     {
-        // The ghost is applied locally only when SendObjectUsed returns true, and code 4
-        // identifies it to the other clients.
-        if (BallController.instance.SendObjectUsed(4))
+        // The ghost is applied locally only when SendObjectUsed returns true.
+        if (BallController.instance.SendObjectUsed(BallController.GHOST))
         {
             SetPlayerGhost(BallController.instance.GetPlayerNum());
             IgoreCollisions(BallController.instance.GetPlayerNum());

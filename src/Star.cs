@@ -15,9 +15,8 @@ public class Star : MonoBehaviour
 
     public void UseStarButton()
     {
-        // Code 8 identifies the star in SendObjectUsed. The holder is recorded only when that call
-        // returns true.
-        if (BallController.instance.SendObjectUsed(8))
+        // The holder is recorded only when SendObjectUsed returns true.
+        if (BallController.instance.SendObjectUsed(BallController.STAR))
         {
             playerWithStar = BallController.instance.GetPlayerNum();
         }

@@ -136,7 +136,7 @@ public class ThunderClap : MonoBehaviour
     }
     public void UseThunderClapButton()
     {
-        BallController.instance.SendObjectUsed((int)BallController.THUNDERCLAP);
+        BallController.instance.SendObjectUsed(BallController.THUNDERCLAP);
     }
     public void UseThunderClap(int playerNum)
     {

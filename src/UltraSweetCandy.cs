@@ -15,7 +15,7 @@ public class UltraSweetCandy : MonoBehaviour
 
     public void UseUltraSweetCandyButton()
     {
-        if (BallController.instance.SendObjectUsed((int)BallController.ULTRASWEETCANDY))
+        if (BallController.instance.SendObjectUsed(BallController.ULTRASWEETCANDY))
         {
             UseUltraSweetCandy(BallController.instance.GetPlayerNum());
         }
