@@ -410,9 +410,9 @@ public partial class BallController : MonoBehaviour
         
         clientApi = FindObjectOfType <ClientAPI> ();
 
-        // On map 2 every ball gets a sorting group at order 1 in Default, so each ball and its
+        // On the ice map every ball gets a sorting group at order 1 in Default, so each ball and its
         // children sort as one unit.
-        if (mapId == 2)
+        if (mapId == ICE)
         {
             smoothed_client_player1.AddComponent<UnityEngine.Rendering.SortingGroup>().sortingLayerName = "Default";
             smoothed_client_player1.GetComponent<UnityEngine.Rendering.SortingGroup>().sortingOrder = 1;
@@ -1765,48 +1765,48 @@ public partial class BallController : MonoBehaviour
     /// <summary>
     /// Stores the server's event and the tick it should run on. Which values are kept depends on
     /// the map: cat, stump and arabic use only mapMechanic, chess and dart use only the position,
-    /// and ice uses both. Map 7 and unknown ids store nothing, so no event is scheduled.
+    /// and ice uses both. The stadium and unknown ids store nothing, so no event is scheduled.
     /// </summary>
     public void MapMechanicReceived(int mapMechanicP, Vector3 mechanicPositionP, uint tickP)
     {
-        if(mapId == 1)
+        if(mapId == CAT)
         {
             tickInWhichShouldDoMechanic = tickP;
             mapMechanic = mapMechanicP;
         }
         else
-        if (mapId == 2)
+        if (mapId == ICE)
         {
             tickInWhichShouldDoMechanic = tickP;
             mapMechanic = mapMechanicP;
             mapMechanicPosition = mechanicPositionP;
         }
         else
-        if (mapId == 3)
+        if (mapId == CHESS)
         {
             tickInWhichShouldDoMechanic = tickP;
             mapMechanicPosition = mechanicPositionP;
         }
         else
-        if (mapId == 4)
+        if (mapId == DART)
         {
             tickInWhichShouldDoMechanic = tickP;
             mapMechanicPosition = mechanicPositionP;
         }
         else
-        if (mapId == 5)
+        if (mapId == STUMP)
         {
             tickInWhichShouldDoMechanic = tickP;
             mapMechanic = mapMechanicP;
         }
         else
-        if (mapId == 6)
+        if (mapId == ARABIC)
         {
             tickInWhichShouldDoMechanic = tickP;
             mapMechanic = mapMechanicP;
         }
         else
-        if (mapId == 7)
+        if (mapId == STADIUM)
         {
             //Stadium has no mechanic.
         }
@@ -1814,13 +1814,13 @@ public partial class BallController : MonoBehaviour
 
     private void MapMechanics()
     {
-        if(mapId == 1)
+        if(mapId == CAT)
         {
             //Cat mechanic
             CatMapController.instance.PawAnimation(mapMechanic);
         }
         else
-        if (mapId == 2)
+        if (mapId == ICE)
         {
             //Ice mechanic
             Debug.Log("hielo"+mapMechanic+"  "+mapMechanicPosition);
@@ -1837,31 +1837,31 @@ public partial class BallController : MonoBehaviour
             }
         }
         else
-        if (mapId == 3)
+        if (mapId == CHESS)
         {
             //Chess mechanic
             ChessMap.instance.StartAnimation(mapMechanicPosition);
         }
         else
-        if (mapId == 4)
+        if (mapId == DART)
         {
             //DartSpawnPositions
             DartMapController.instance.DartSpawnPositions(mapMechanicPosition);
         }
         else
-        if (mapId == 5)
+        if (mapId == STUMP)
         {
             //Stump mechanic
             StumpMapController.instance.RandomAnimation(mapMechanic);
         }
         else
-        if (mapId == 6)
+        if (mapId == ARABIC)
         {
             //Arabic mechanic
             ArabicMapController.instance.RandomAnimation(mapMechanic);
         }
         else
-        if (mapId == 7)
+        if (mapId == STADIUM)
         {
             //Stadium has no mechanic.
         }
@@ -2096,7 +2096,7 @@ public partial class BallController : MonoBehaviour
 
         tickInWhichShouldDoMechanic=uint.MaxValue;
         
-        client_tick_number=(uint)syncTick;
+        client_tick_number=syncTick;
 
         MostrarPuntuacion(ranking1, ranking2, ranking3, ranking4);
 
@@ -2189,15 +2189,15 @@ public partial class BallController : MonoBehaviour
 
         ChangeControlls2000.instance.DisableChangeControls2000();
         
-		if (mapId == 2)
+		if (mapId == ICE)
 		{
             IceMapController.instance.ResetNewRonda();
         }
-        else if (mapId == 3)
+        else if (mapId == CHESS)
         {
             ChessMap.instance.ResetQueen();
         }
-        else if (mapId == 6)
+        else if (mapId == ARABIC)
         {
             ArabicMapController.instance.ResetTwister();
         }

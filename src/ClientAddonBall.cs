@@ -104,19 +104,19 @@ public class ClientAddonBall : ClientAddon
     {
         AudioManager.audioSourceSfx.PlayOneShot(AudioManager.Instance.foundGameSound, 1f);
         yield return new WaitForSeconds(0);
-        if (map == 1)
+        if (map == BallController.CAT)
             async = SceneManager.LoadSceneAsync("CatMap");
-        else if (map == 2)
+        else if (map == BallController.ICE)
             async = SceneManager.LoadSceneAsync("IceMap");
-        else if (map == 3)
+        else if (map == BallController.CHESS)
             async = SceneManager.LoadSceneAsync("ChessMap");
-        else if (map == 4)
+        else if (map == BallController.DART)
             async = SceneManager.LoadSceneAsync("DartMap");
-        else if (map == 5)
+        else if (map == BallController.STUMP)
             async = SceneManager.LoadSceneAsync("StumpMap");
-        else if (map == 6)
+        else if (map == BallController.ARABIC)
             async = SceneManager.LoadSceneAsync("ArabicMap");
-        else if (map == 7)
+        else if (map == BallController.STADIUM)
             async = SceneManager.LoadSceneAsync("StadiumMap");
         else
             async = SceneManager.LoadSceneAsync("CatMap");
