@@ -425,9 +425,9 @@ skinSprite600, skinSprite601, skinSprite602, skinSprite603, skinSprite604;
 
     public void BuyBallPassLevel()
     {
-        if (BallPass.instance.level < 30)
+        if (BallPass.instance.level < BallPass.MaxLevel)
         {
-            if (coins >= 80)
+            if (coins >= SQLiteProvider.BallPassLevelPrice)
             {
                 AddXp(0);
                 BallPass.instance.buyLevelPanel.SetActive(false);
@@ -2760,7 +2760,7 @@ skinSprite600, skinSprite601, skinSprite602, skinSprite603, skinSprite604;
             {
                 if (buttonDb.transform.GetChild(2).gameObject.tag != "GreyPanel")
                 {
-                    GameObject grisObject = Instantiate(PanelComprado, buttonDb.transform);
+                    Instantiate(PanelComprado, buttonDb.transform);
                     Destroy(buttonDb.transform.GetChild(2).transform.gameObject);
                     Destroy(buttonDb.GetComponent<Button>());
                 }
@@ -2773,7 +2773,7 @@ skinSprite600, skinSprite601, skinSprite602, skinSprite603, skinSprite604;
             {
                 if (buttonDb.transform.GetChild(2).gameObject.tag != "GreyPanel")
                 {
-                    GameObject grisObject = Instantiate(PanelComprado, buttonDb.transform);
+                    Instantiate(PanelComprado, buttonDb.transform);
                     Destroy(buttonDb.transform.GetChild(2).transform.gameObject);
                     Destroy(buttonDb.GetComponent<Button>());
                 }
@@ -2786,7 +2786,7 @@ skinSprite600, skinSprite601, skinSprite602, skinSprite603, skinSprite604;
             {
                 if (buttonDb.transform.GetChild(2).gameObject.tag != "GreyPanel")
                 {
-                    GameObject grisObject = Instantiate(PanelComprado, buttonDb.transform);
+                    Instantiate(PanelComprado, buttonDb.transform);
                     Destroy(buttonDb.transform.GetChild(2).transform.gameObject);
                     Destroy(buttonDb.GetComponent<Button>());
                 }
@@ -2799,7 +2799,7 @@ skinSprite600, skinSprite601, skinSprite602, skinSprite603, skinSprite604;
             {
                 if (buttonDb.transform.GetChild(2).gameObject.tag != "GreyPanel")
                 {
-                    GameObject grisObject = Instantiate(PanelComprado, buttonDb.transform);
+                    Instantiate(PanelComprado, buttonDb.transform);
                     Destroy(buttonDb.transform.GetChild(2).transform.gameObject);
                     Destroy(buttonDb.GetComponent<Button>());
                 }
@@ -2820,9 +2820,9 @@ skinSprite600, skinSprite601, skinSprite602, skinSprite603, skinSprite604;
                 if (buttonDb.transform.GetChild(2).gameObject.tag != "GreyPanel")
                 {
                     buttonDb.transform.GetChild(2).GetChild(0).GetComponent<Text>().text = GetOfferPrice(numSkin).ToString();
-                    GameObject grisObject = Instantiate(buttonDb, offersContent.transform.GetChild(i).transform.position, Quaternion.identity, offersContent.transform);
-                    grisObject.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
-                    offerButtons.Add(grisObject);
+                    GameObject offerButton = Instantiate(buttonDb, offersContent.transform.GetChild(i).transform.position, Quaternion.identity, offersContent.transform);
+                    offerButton.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
+                    offerButtons.Add(offerButton);
                 }
                 i++;
             }
@@ -2835,7 +2835,7 @@ skinSprite600, skinSprite601, skinSprite602, skinSprite603, skinSprite604;
     {
         for (int i = 1; i <= levelP; i++)
         {
-            if (i <= 30)
+            if (i <= BallPass.MaxLevel)
             {
                 GetBallPassItemForLevel(i);
             }
