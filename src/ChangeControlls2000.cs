@@ -12,7 +12,7 @@ public class ChangeControlls2000 : MonoBehaviour
     public Animator textChangeControlls2000Anim;
     public GameObject countDownChangeControlls2000Text;
     Text changeControlls2000Text;
-    bool hola;
+    bool countingDown;
     /// <summary>
     /// Reset to 5 on every use. The countdown text and the end timer both read it.
     /// </summary>
@@ -32,7 +32,7 @@ public class ChangeControlls2000 : MonoBehaviour
     // Update is called once per frame
     private void Update()
     {
-        if (hola)
+        if (countingDown)
         {
             countDownChangeControlls2000 -= Time.deltaTime;
             // The cast truncates, so 4.7 shows as 4. The % 60 has no effect within 0 to 5.
@@ -41,7 +41,7 @@ public class ChangeControlls2000 : MonoBehaviour
             if (countDownChangeControlls2000 < 0)
             {
                 countDownChangeControlls2000Text.SetActive(false);
-                hola = false;
+                countingDown = false;
             }
         }
     }
@@ -65,7 +65,7 @@ public class ChangeControlls2000 : MonoBehaviour
         // Started after the reset to 5, so WaitForSeconds reads the full duration and not what is
         // left of the countdown.
         StartCoroutine("ChangeControlls2000Desactive");
-        hola = true;
+        countingDown = true;
         countDownChangeControlls2000Text.SetActive(true);
     }
 
@@ -81,7 +81,7 @@ public class ChangeControlls2000 : MonoBehaviour
     public void DisableChangeControls2000()
     {
         this.StopAllCoroutines();
-        hola = false;
+        countingDown = false;
         countDownChangeControlls2000Text.SetActive(false);
         BallController.instance.changeControlls2000Used = false;
     }

@@ -56,7 +56,7 @@ public class ConnectServer : MonoBehaviour
             });
         });
     }
-    private IEnumerator Aux()
+    private IEnumerator ConnectToServerAfterDelay()
     {
         yield return new WaitForSeconds(0.1f);
         ConnectToServer();

@@ -52,7 +52,7 @@ public class WeaponsInventory : MonoBehaviour
         }
 
         itemCount = itemList.Count;
-        int rows = 0;
+        int newHeight = 0;
         // Content height for a grid of 4 per row: up to 4 items keeps 0, up to 8 gives 26, up to
         // 12 gives 160, then 131 per extra started row. With 17 items, 5 extra need 2 rows: 160 +
         // 131 + 131 = 422.
@@ -60,33 +60,33 @@ public class WeaponsInventory : MonoBehaviour
         {
             if (itemCount <= 8)
             {
-                rows = 26;
+                newHeight = 26;
             }
             else if (itemCount <= 12)
             {
-                rows = 160;
+                newHeight = 160;
             }
             else if (itemCount > 12)
             {
-                rows = 160;
+                newHeight = 160;
                 int i = itemCount - 12;
-                rows = rows + (131 * (i / 4));
+                newHeight = newHeight + (131 * (i / 4));
                 if (i % 4 != 0)
                 {
-                    rows = rows + 131;
+                    newHeight = newHeight + 131;
                 }
 
             }
         }
 
-        Vector2 tempo = transform.GetChild(0).GetComponent<RectTransform>().sizeDelta;
-        transform.GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(tempo.x, (float)rows);
+        Vector2 oldSize = transform.GetChild(0).GetComponent<RectTransform>().sizeDelta;
+        transform.GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(oldSize.x, newHeight);
 
         // Sets the content's world y to -9999 before the buttons are filled in.
         transform.GetChild(0).position = new Vector3(transform.GetChild(0).position.x, -9999f, 0f);
         for (int i = 0; i < itemCount; i++)
         {
-            GameObject newButton = Instantiate(buttonPrefab) as GameObject;
+            GameObject newButton = Instantiate(buttonPrefab);
 
             newButton.transform.SetParent(transform.GetChild(0));
 

@@ -33,7 +33,7 @@ namespace MasterServerKit
         protected override void OnDisconnected()
         {
             // Cleaning the ClientAPI reference.
-            ClientAPI mgr = GameObject.FindObjectOfType<ClientAPI>() as ClientAPI;
+            ClientAPI mgr = GameObject.FindObjectOfType<ClientAPI>();
             // Nulling the reference keeps later calls from going through a client that is no
             // longer connected. There is none to clean while the scene unloads or the game quits.
             if (mgr != null)
