@@ -7,7 +7,7 @@ using UnityEngine.Events;
 using I2.Loc;
 using MasterServerKit;
 
-public partial class BallController : MonoBehaviour
+public class BallController : MonoBehaviour
 {
     public GameObject ballCircle;
     private static bool useCircleBall;

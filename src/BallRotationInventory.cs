@@ -1,11 +1,10 @@
 using UnityEngine;
 
 [RequireComponent(typeof(MeshRenderer))]
-public partial class BallRotationInventory : MonoBehaviour
+public class BallRotationInventory : MonoBehaviour
 {   
     /// <summary>
-    /// Set in the constructor rather than in field initialisers. The rotation and mouse fields it
-    /// uses are declared in another part of this partial class.
+    /// Set in the constructor rather than in field initialisers.
     /// </summary>
     private float _sensitivity;
 

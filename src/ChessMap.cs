@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public partial class ChessMap : MonoBehaviour
+public class ChessMap : MonoBehaviour
 {
     public static ChessMap instance;
     private float speed = 3.5f;

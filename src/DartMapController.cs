@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public partial class DartMapController : MonoBehaviour
+public class DartMapController : MonoBehaviour
 {
     public static DartMapController instance;
 

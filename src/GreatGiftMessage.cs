@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.Networking;
 
-public partial class GreatGiftMessage : MessageBase
+public class GreatGiftMessage : MessageBase
 {
     public Vector3 giftPosition;
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.Networking;
 
-public partial class MapMechanicsMessage : MessageBase
+public class MapMechanicsMessage : MessageBase
 {
     public int mapMechanic;
     /// <summary>

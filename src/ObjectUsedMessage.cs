@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.Networking;
 
-public partial class ObjectUsedMessage : MessageBase
+public class ObjectUsedMessage : MessageBase
 {
     /// <summary>
     /// Position is written after the two ints, and the reader must take it in that same order.

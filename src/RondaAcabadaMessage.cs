@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.Networking;
 
-public partial class RondaAcabadaMessage : MessageBase
+public class RondaAcabadaMessage : MessageBase
 {
     /// <summary>
     /// Sent first so that a receiver can line the round end up against its own tick count before it

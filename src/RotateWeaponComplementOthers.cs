@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class RotateWeaponComplementOthers : MonoBehaviour
+public class RotateWeaponComplementOthers : MonoBehaviour
 {
     /// <summary>
     /// Keeps another player's weapon and complement turned toward where that ball is moving, using

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class RotateWeaponComplementPlayer : MonoBehaviour
+public class RotateWeaponComplementPlayer : MonoBehaviour
 {
     /// <summary>
     /// The local player's version: it points the weapon and complement along the joystick direction

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.Networking;
 
-public partial class StateMessage : MessageBase
+public class StateMessage : MessageBase
 {
     /// <summary>
     /// Packed as a uint, so any tick below 128 takes 1 byte and one below 16384 takes 2.
